@@ -290,6 +290,60 @@ namespace TweakerIDE
             if(SelectedObj != null)  ((Control)SelectedObj).Cursor = Cursors.SizeAll;
             panel1.Cursor = Cursors.Default;
         }
+
+        /// <summary>
+        /// A press on a canvas control selects it and starts a drag from the press point. During a
+        /// Ctrl or Shift multi-selection the selection stays, and button1_MouseUp adds or removes
+        /// the pressed control instead.
+        /// </summary>
+        private void AllControls_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (MultiSelectForDrag == false)
+            {
+                if (SelectedObj != sender)
+                {
+                    RemoveRectHandle();
+                    PropChanged = false;
+                    PropChanged2 = false;
+                }
+                SelectedObj = sender;
+            }
+            blmainForm = false;
+            PropGridClick = false;
+            ((Control)sender).Focus();
+            PrevPointx = e.X;
+            PrevPointy = e.Y;
+            DragStarted = true;
+        }
+
+        /// <summary>
+        /// A click on the empty page, or Escape, drops the selection and any multi-selection, and
+        /// selects the page itself, whose settings go into the grid. The click that ends a resize
+        /// on the selected control's handles keeps the selection.
+        /// </summary>
+        private void panel1_Click(object sender, EventArgs e)
+        {
+            if (sender == panel1 && SelectedObj != null && Rectangle.Inflate(((Control)SelectedObj).Bounds, 6, 6).Contains(panel1.PointToClient(Cursor.Position))) return;
+            RemoveRectHandle();
+            foreach (Control ctrl in panel1.Controls)
+            {
+                if (ctrl.Tag != null && ctrl.Tag.ToString().IndexOf(";") > -1)
+                {
+                    ctrl.Tag = ctrl.Tag.ToString().Substring(0, ctrl.Tag.ToString().IndexOf(";"));
+                    if (ctrl is CheckBox) ctrl.BackColor = checkBox1.BackColor;
+                    else if (ctrl is Button) ctrl.BackColor = button1.BackColor;
+                    else if (ctrl is TextBox) ctrl.BackColor = textBox1.BackColor;
+                    else if (ctrl is PictureBox) ctrl.BackColor = pictureBox1.BackColor;
+                    else ctrl.BackColor = panel1.BackColor;
+                }
+            }
+            MultiSelectForDrag = false;
+            CtrlPress = false;
+            SelectedObj = null;
+            blmainForm = true;
+            panel1.Refresh();
+            LoadSettingstoPropGrid();
+        }
         
 
 
@@ -336,6 +390,7 @@ namespace TweakerIDE
                 }
                 RemoveRectHandle(tabControl1, panel3.CreateGraphics());
                 panel3.Refresh();
+                SaveCurrentProp();
                 LoadSettingstoPropGrid();
             }
             else
@@ -585,6 +640,85 @@ namespace TweakerIDE
                 StrCoor =  ctrl.Location.X + "," + ctrl.Location.Y + ";" + (ctrl.Left + ctrl.Width).ToString() + "," + ctrl.Top.ToString() + ";" +StrCoor;
             }
             label1.Text = StrCoor;
+        }
+
+        /// <summary>
+        /// Puts a new control of the given type on the page at x,y, named after its type and the
+        /// first number that no record has yet. It gets the design-mode set-up that LoadControls
+        /// gives a loaded one, its record is added to Controls.xml, and it becomes the selection.
+        /// </summary>
+        private void CreateSControl(int x, int y, string type)
+        {
+            SavetoXML ctl = new SavetoXML();
+            int number = 1;
+            while (ctl.Exists("Controls.xml", type + number.ToString()))
+            {
+                number++;
+            }
+            Control ctrl;
+            if (type == "CheckBox")
+            {
+                ctrl = new CheckBox();
+                ((CheckBox)ctrl).AutoCheck = false;
+                ctrl.AutoSize = true;
+            }
+            else if (type == "Button")
+            {
+                ctrl = new Button();
+                ctrl.BackColor = button1.BackColor;
+            }
+            else if (type == "TextBox")
+            {
+                ctrl = new TextBox();
+            }
+            else if (type == "Label")
+            {
+                ctrl = new Label();
+                ctrl.AutoSize = true;
+            }
+            else
+            {
+                ctrl = new PictureBox();
+                ctrl.BackColor = Color.White;
+                ((PictureBox)ctrl).BorderStyle = BorderStyle.FixedSingle;
+            }
+            ctrl.Name = type + number.ToString();
+            if (type == "CheckBox" | type == "Button" | type == "Label") ctrl.Text = ctrl.Name;
+            ctrl.Location = new Point(x, y);
+            // Its index among its type, as LoadControls numbers the loaded ones.
+            ctrl.Tag = ctl.ControlsCount("Controls.xml", type).ToString();
+            ctrl.TabStop = false;
+            ctrl.Cursor = Cursors.SizeAll;
+            ctrl.MouseDown += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseDown);
+            ctrl.MouseMove += new System.Windows.Forms.MouseEventHandler(this.button1_MouseMove);
+            ctrl.MouseUp += new System.Windows.Forms.MouseEventHandler(this.button1_MouseUp);
+            ctrl.KeyDown += new System.Windows.Forms.KeyEventHandler(this.button1_KeyDown);
+            ctrl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.button1_KeyUp);
+            ctrl.Click += new System.EventHandler(this.button1_Click);
+            panel1.Controls.Add(ctrl);
+            if (ctrl is TextBox) HideCaret(ctrl.Handle);
+
+            ctl.strID = ctrl.Name;
+            ctl.strName = ctrl.Text;
+            ctl.LocationX = x;
+            ctl.LocationY = y;
+            ctl.Height = ctrl.Height;
+            ctl.Width = ctrl.Width;
+            // Value types start as String, as in ChkControlProperties.
+            if (type == "CheckBox" | type == "TextBox" | type == "PictureBox") ctl.cbType1 = "String";
+            ctl.deleteUncheckedValue = "False";
+            ctl.FilePath = "";
+            ctl.WindowStyle = "Normal";
+            ctl.AddNewItem("Controls.xml", type);
+
+            SelectedObj = ctrl;
+            blmainForm = false;
+            PropChanged = false;
+            PropChanged2 = false;
+            PropGridClick = false;
+            ctrl.Focus();
+            AddRectHandle(ctrl);
+            LoadSettingstoPropGrid();
         }
 
         private void toolStripButton2_Click(object sender, EventArgs e)

@@ -606,5 +606,97 @@ namespace TweakerIDE
                 }
             }
         }
+
+        /// <summary>
+        /// Puts back what MapAndBackupTheEntries recorded for one control, from this program's
+        /// backup key. A finished tool's button whose FilePath is {Name}/r runs it.
+        /// </summary>
+        private void RestoreControlEntries(string ControlName)
+        {
+            SavetoXML toXML = new SavetoXML();
+            toXML.Info(@"Controls.xml", "Form0");
+            this.RestoreEntry(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + toXML.ProgramGuid, ControlName);
+        }
+
+        /// <summary>
+        /// Puts back what a preview recorded under the View key, for every control found there.
+        /// </summary>
+        private void RestoreEntriesMade()
+        {
+            SavetoXML toXML = new SavetoXML();
+            toXML.Info(@"Controls.xml", "Form0");
+            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\RegDevelop\Default\View\" + toXML.ProgramGuid);
+            if (key == null) return;
+            foreach (string str3 in key.GetValueNames())
+            {
+                this.RestoreEntry(key.Name, str3);
+            }
+            key.Close();
+        }
+
+        /// <summary>
+        /// Writes back one control's entry from the record under BackupKey, read as
+        /// MapAndBackupTheEntries wrote it. ProgramGuid means nothing was there, so what Apply
+        /// made is deleted. The key path means the key had no default value, so one set since is
+        /// deleted. The fixed text for a value without data leaves the value alone. Any other data
+        /// was the value itself and is written back. A .reg export of the key is then imported,
+        /// and a picture's backed-up copy goes back over its FilePath.
+        /// </summary>
+        private void RestoreEntry(string BackupKey, string ControlName)
+        {
+            SavetoXML toXML = new SavetoXML();
+            toXML.Info(@"Controls.xml", "Form0");
+            string guid = toXML.ProgramGuid;
+            string backup = @"tools\default\" + guid + @"\" + ControlName;
+            object record = Microsoft.Win32.Registry.GetValue(BackupKey, ControlName, null);
+            toXML.Info(@"Controls.xml", ControlName);
+            if ((record == null) || (toXML.strID != ControlName)) return;
+            try
+            {
+                if ((toXML.FilePath != null) && (toXML.FilePath.Trim() != ""))
+                {
+                    if (File.Exists(backup + Path.GetExtension(toXML.FilePath.Trim())))
+                    {
+                        File.Copy(backup + Path.GetExtension(toXML.FilePath.Trim()), toXML.FilePath.Trim(), true);
+                    }
+                    return;
+                }
+                string hive = toXML.regKeyPath1.Substring(0, toXML.regKeyPath1.IndexOf(@"\"));
+                string subKey = toXML.regKeyPath1.Substring(toXML.regKeyPath1.IndexOf(@"\") + 1);
+                bool isDefault = toXML.valuename1.ToLower() == "(default)";
+                if (record.ToString() == guid)
+                {
+                    if (isDefault)
+                    {
+                        if (this.SubKeyExist(toXML.regKeyPath1, false)) this.DeleteSubKey(toXML.regKeyPath1);
+                    }
+                    else if (Microsoft.Win32.Registry.GetValue(toXML.regKeyPath1, toXML.valuename1, null) != null)
+                    {
+                        this.DeleteValueName(hive, subKey, toXML.valuename1);
+                    }
+                }
+                else if (record.ToString() == toXML.regKeyPath1)
+                {
+                    if (isDefault && (Microsoft.Win32.Registry.GetValue(toXML.regKeyPath1, null, null) != null))
+                    {
+                        this.DeleteValueName(hive, subKey, "");
+                    }
+                }
+                else if (record.ToString() != "Value Name Exists But no Data")
+                {
+                    Microsoft.Win32.RegistryValueKind kind = Microsoft.Win32.RegistryValueKind.String;
+                    if ((toXML.cbType1 == "DWORD") && !isDefault) kind = Microsoft.Win32.RegistryValueKind.DWord;
+                    Microsoft.Win32.Registry.SetValue(toXML.regKeyPath1, isDefault ? null : toXML.valuename1, record.ToString(), kind);
+                }
+                if (File.Exists(backup))
+                {
+                    this.ImportRegistry(backup);
+                }
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message.ToString());
+            }
+        }
     }
 }

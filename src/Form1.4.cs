@@ -300,6 +300,36 @@ namespace TweakerIDE
                 }
             }
         }
+
+        /// <summary>
+        /// Returns Form0's Build flag and lays the window out for that mode. The designer takes
+        /// its stored IDE size. The finished tool shows only the page and the Apply button, is
+        /// sized as Form1_ResizeEnd keeps it, and is titled with the program's name.
+        /// </summary>
+        private bool LoadBuild()
+        {
+            SavetoXML sv = new SavetoXML();
+            sv.Info("Controls.xml", "Form0");
+            tabControl1.Size = new Size(sv.Width, sv.Height);
+            tabPage1.Text = sv.TabCaption;
+            toolStrip1.Visible = !sv.Build;
+            panel2.Visible = !sv.Build;
+            statusStrip1.Visible = !sv.Build;
+            BtnApply.Enabled = sv.Build;
+            // Removed first, so calling this once per control type wires the handler only once.
+            this.ResizeEnd -= new System.EventHandler(this.Form1_ResizeEnd);
+            if (sv.Build)
+            {
+                this.Size = new Size(sv.Width + 32, sv.Height + 74);
+                this.ResizeEnd += new System.EventHandler(this.Form1_ResizeEnd);
+                this.Text = sProg;
+            }
+            else
+            {
+                this.Size = new Size(sv.IDEWidth, sv.IDEHeight);
+            }
+            return sv.Build;
+        }
         #endregion
         #region Update XML
         /// <summary>
@@ -839,6 +869,70 @@ namespace TweakerIDE
         {
             AddRectHandle(sender, Color.LightYellow);
             blmainForm = false;
+        }
+
+        // Where the guide lines were last drawn (-1 for none), so that ClearCrossLines can erase
+        // them.
+        int GuideX = -1, GuideY = -1;
+
+        /// <summary>
+        /// Erases the guide lines by drawing over them in the page's background colour, as
+        /// RemoveRectHandle does with the handles.
+        /// </summary>
+        void ClearCrossLines()
+        {
+            Graphics g = panel1.CreateGraphics();
+            Pen pen = new Pen(panel1.BackColor);
+            if (GuideX >= 0) g.DrawLine(pen, GuideX, 0, GuideX, panel1.Height);
+            if (GuideY >= 0) g.DrawLine(pen, 0, GuideY, panel1.Width, GuideY);
+            g.Dispose();
+            GuideX = -1;
+            GuideY = -1;
+            AllClear = true;
+        }
+
+        /// <summary>
+        /// Draws a vertical guide line at x and a horizontal one at y across the page. -1 draws no
+        /// line.
+        /// </summary>
+        void DrawGuideLines(int x, int y)
+        {
+            Graphics g = panel1.CreateGraphics();
+            Pen pen = new Pen(Color.Red);
+            pen.DashStyle = DashStyle.Dash;
+            if (x >= 0) g.DrawLine(pen, x, 0, x, panel1.Height);
+            if (y >= 0) g.DrawLine(pen, 0, y, panel1.Width, y);
+            g.Dispose();
+            GuideX = x;
+            GuideY = y;
+            AllClear = false;
+        }
+
+        /// <summary>
+        /// Cross-line mode: a horizontal and a vertical line through posx,posy.
+        /// </summary>
+        void DrawLinesBox()
+        {
+            DrawGuideLines(posx, posy);
+        }
+
+        /// <summary>
+        /// While a control is dragged without cross-lines, shows its x,y in tsbLoc and draws a
+        /// guide line where its left or top edge lines up with a corner in StrCoor.
+        /// </summary>
+        void TrackingCoor()
+        {
+            Control ctrl = (Control)SelectedObj;
+            tsbLoc.Text = ctrl.Left.ToString() + "," + ctrl.Top.ToString();
+            int x = -1;
+            int y = -1;
+            foreach (string corner in StrCoor.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] xy = corner.Split(',');
+                if (int.Parse(xy[0]) == ctrl.Left) x = ctrl.Left;
+                if (int.Parse(xy[1]) == ctrl.Top) y = ctrl.Top;
+            }
+            DrawGuideLines(x, y);
         }
         #endregion
     }

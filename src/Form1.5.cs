@@ -70,8 +70,9 @@ namespace TweakerIDE
             DragTooldBar = true;
             ToolStripButton tsb = (ToolStripButton)sender;
             // DoDragDrop blocks until the drag ends. DragSuccess and PrevPointx/PrevPointy are
-            // read only after it returns, so they reflect this drag.
-            tsbAddButton.DoDragDrop(tsbAddButton, DragDropEffects.Copy);
+            // read only after it returns, so they reflect this drag. The drag is started from the
+            // tool strip itself, because Mono's ToolStripItem.DoDragDrop returns without one.
+            toolStrip1.DoDragDrop(tsbAddButton, DragDropEffects.Copy);
             RemoveRectHandle();
             
             if (DragSuccess)
@@ -163,6 +164,20 @@ namespace TweakerIDE
         {
             MultiAddRectHandle();
             MultiDragDown = true;
+            // tsbAddButton_MouseDown reads these after DoDragDrop returns: the drop point, in
+            // panel1's coordinates, is where the new control lands.
+            Point DropPoint = panel1.PointToClient(new Point(e.X, e.Y));
+            PrevPointx = DropPoint.X;
+            PrevPointy = DropPoint.Y;
+            DragSuccess = true;
+        }
+
+        /// <summary>
+        /// The page takes only a tool button that tsbAddButton_MouseDown is dragging.
+        /// </summary>
+        private void panel1_DragEnter(object sender, DragEventArgs e)
+        {
+            if (DragTooldBar) e.Effect = DragDropEffects.Copy;
         }
 
         private void panel3_MouseMove(object sender, MouseEventArgs e)
@@ -819,6 +834,18 @@ namespace TweakerIDE
                 MessageBox.Show(ex.Message);
             }
         }
+
+        const int WM_SYSCOMMAND = 0x0112;
+        const int SC_MONITORPOWER = 0xF170;
+
+        [DllImport("user32.dll")]
+        static extern bool HideCaret(IntPtr hWnd);
+
+        [DllImport("user32.dll")]
+        static extern int SendMessage(int hWnd, int Msg, int wParam, int lParam);
+
+        [DllImport("winmm.dll")]
+        static extern int mciSendStringA(string lpstrCommand, string lpstrReturnString, int uReturnLength, int hwndCallback);
 
         /// <summary>
         /// WM_SYSCOMMAND with SC_MONITORPOWER and 2 asks Windows to power the display off. True

@@ -11,6 +11,33 @@ namespace TweakerIDE
 {
     public partial class Form1 : Form
     {
+        // The control on the page that is selected; null while the page itself is selected.
+        object SelectedObj;
+        ChkControlProperties CProp = new ChkControlProperties();
+        txtControlProperties TxtProp = new txtControlProperties();
+        TabControlProperties Tabprop = new TabControlProperties();
+        BtnControlProperties BtnProp = new BtnControlProperties();
+        LblControlProperties LblProp = new LblControlProperties();
+        PicControlProperties PBprop = new PicControlProperties();
+        // Filled by LoadControls in build mode, one slot per record in Controls.xml order.
+        CheckBox[] CheckBoxArray;
+        Button[] ButtonArray;
+        TextBox[] TextBoxArray;
+        Label[] LabelArray;
+        PictureBox[] PictureBoxArray;
+        bool blmainForm, CrossLine, MultiSelectForDrag, DragStarted, cStartResize;
+        bool cResizeR, cResizeL, cResizeT, cResizeB, cResizeBR;
+        bool ChangesMade, AllClear, TabResize, CtrlPress, PropGridClick, PropChanged, PropChanged2;
+        bool DragSuccess, DragTooldBar, MultiDragDown, blHideRectHandle, blMultiHandlesRemove;
+        int posx, posy, PrevPointx, PrevPointy;
+        int PrevRectHandleX, PrevRectHandleY, PrevRectHandleW, PrevRectHandleH;
+        string StrCoor = "", RegData, sAuthor, sProg;
+
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
 
         private void tsbBuild_Click(object sender, EventArgs e)
         {
@@ -310,6 +337,80 @@ namespace TweakerIDE
 
         }
 
+        /// <summary>
+        /// Shows the registry in the build-mode controls. A check box is checked when its value
+        /// ("(default)" is the key's unnamed value) holds its checked data; with no data, when
+        /// the key ("(default)") or the value exists. A text box shows its value's text, and a
+        /// picture box its image file, or the image whose path its value holds. A DWORD shows and
+        /// compares as its decimal text. Controls with no registry path are left as they are.
+        /// </summary>
+        private void ReadRegState()
+        {
+            SavetoXML ctl = new SavetoXML();
+            for (int i = 0; i < ctl.ControlsCount("Controls.xml", "CheckBox"); i++)
+            {
+                ctl.Info("Controls.xml", CheckBoxArray[i].Name);
+                if (ctl.regKeyPath1.Trim() == "") continue;
+                try
+                {
+                    string valuename = ctl.valuename1.ToLower() == "(default)" ? null : ctl.valuename1;
+                    object data = Registry.GetValue(ctl.regKeyPath1, valuename, null);
+                    if (ctl.datavalue1 != "")
+                    {
+                        CheckBoxArray[i].Checked = data != null && data.ToString() == ctl.datavalue1;
+                    }
+                    else if (valuename == null)
+                    {
+                        CheckBoxArray[i].Checked = SubKeyExist(ctl.regKeyPath1, false);
+                    }
+                    else
+                    {
+                        CheckBoxArray[i].Checked = data != null;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "RegDevelop", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+            for (int i = 0; i < ctl.ControlsCount("Controls.xml", "TextBox"); i++)
+            {
+                ctl.Info("Controls.xml", TextBoxArray[i].Name);
+                if (ctl.regKeyPath1.Trim() == "") continue;
+                try
+                {
+                    object data = Registry.GetValue(ctl.regKeyPath1, ctl.valuename1.ToLower() == "(default)" ? null : ctl.valuename1, null);
+                    TextBoxArray[i].Text = data == null ? "" : data.ToString();
+                    // Showing the registry is no edit, so the change mark set by TextChanged goes.
+                    TextBoxArray[i].Tag = i.ToString();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "RegDevelop", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+            for (int i = 0; i < ctl.ControlsCount("Controls.xml", "PictureBox"); i++)
+            {
+                ctl.Info("Controls.xml", PictureBoxArray[i].Name);
+                try
+                {
+                    if (ctl.FilePath.Trim() != "")
+                    {
+                        PictureBoxArray[i].ImageLocation = ctl.FilePath.Trim();
+                    }
+                    else if (ctl.regKeyPath1.Trim() != "")
+                    {
+                        object data = Registry.GetValue(ctl.regKeyPath1, ctl.valuename1, null);
+                        PictureBoxArray[i].ImageLocation = data == null ? null : data.ToString();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "RegDevelop", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+        }
+
 
         private void Form1_Load(object sender, EventArgs e)
         {
@@ -511,7 +612,7 @@ namespace TweakerIDE
                 }
                 LoadControls();
                 UpdateCoor();
-
+                if (SelectedObj == null) panel1_Click(this, EventArgs.Empty);
             }
 
         }
