@@ -108,6 +108,7 @@ namespace TweakerIDE.Tests
             Thread thread = new Thread(() =>
             {
                 int next = 0;
+                bool busy = false;
                 System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
                 System.Windows.Forms.Timer step = new System.Windows.Forms.Timer();
                 Action<Exception> fail = ex =>
@@ -134,7 +135,8 @@ namespace TweakerIDE.Tests
                         if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) return;
                         if (DateTime.Now - lastAnswer < TimeSpan.FromMilliseconds(400)) return;
                         Form1 main = Application.OpenForms.OfType<Form1>().FirstOrDefault(f => f.Visible);
-                        if (main == null) return;
+                        if (main == null || busy) return;
+                        busy = true;
                         if (next < steps.Length)
                         {
                             if (steps[next](main)) next++;
@@ -144,6 +146,7 @@ namespace TweakerIDE.Tests
                             step.Stop();
                             main.Close();
                         }
+                        busy = false;
                     }
                     catch (Exception ex)
                     {
