@@ -935,10 +935,11 @@ namespace TweakerIDE
                     try
                     {
                         // "(default)" in any letter case means the key's unnamed default value,
-                        // which is written by passing a null name.
+                        // which is written by passing an empty name, as Form1_Load does (Mono's
+                        // Registry.SetValue throws on a null name).
                         if(ctl.valuename1.ToLower() == "(default)")
                         {
-                            Microsoft.Win32.Registry.SetValue(ctl.regKeyPath1, null, TextBoxArray[i].Text, RegistryValueKind.String);
+                            Microsoft.Win32.Registry.SetValue(ctl.regKeyPath1, "", TextBoxArray[i].Text, RegistryValueKind.String);
                         }
                         else
                         {  
@@ -981,7 +982,7 @@ namespace TweakerIDE
                                 }
                                 if(ctl.valuename1.ToLower() == "(default)")
                                 {
-                                    Microsoft.Win32.Registry.SetValue(ctl.regKeyPath1, null, ctl.datavalue1, RegistryValueKind.String);
+                                    Microsoft.Win32.Registry.SetValue(ctl.regKeyPath1, "", ctl.datavalue1, RegistryValueKind.String);
                                 }
                                 else
                                 {   
@@ -1011,7 +1012,7 @@ namespace TweakerIDE
                                         // 2 are written.
                                         if (ctl.valuename1.ToLower() == "(default)")
                                         {
-                                            Microsoft.Win32.Registry.SetValue(ctl.regKeyPath2, null, ctl.datavalue2, RegistryValueKind.String);
+                                            Microsoft.Win32.Registry.SetValue(ctl.regKeyPath2, "", ctl.datavalue2, RegistryValueKind.String);
                                         }
                                         else
                                         {   

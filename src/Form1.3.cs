@@ -686,7 +686,7 @@ namespace TweakerIDE
                 {
                     Microsoft.Win32.RegistryValueKind kind = Microsoft.Win32.RegistryValueKind.String;
                     if ((toXML.cbType1 == "DWORD") && !isDefault) kind = Microsoft.Win32.RegistryValueKind.DWord;
-                    Microsoft.Win32.Registry.SetValue(toXML.regKeyPath1, isDefault ? null : toXML.valuename1, record.ToString(), kind);
+                    Microsoft.Win32.Registry.SetValue(toXML.regKeyPath1, isDefault ? "" : toXML.valuename1, record.ToString(), kind);
                 }
                 if (File.Exists(backup))
                 {

@@ -100,6 +100,7 @@ namespace TweakerIDE.Tests
                 CheckBox("CheckBox1", "Enabled", "DWORD", "1", "0", false);
                 CheckBox("CheckBox2", "Flag", "String", "on", "off", false);
                 CheckBox("CheckBox3", "Old", "String", "x", "", true);
+                CheckBox("CheckBox4", "(default)", "String", "on", "off", false);
                 Harness.Add("TextBox", "TextBox1", 20, 80, record =>
                 {
                     record.regKeyPath1 = Harness.TestKey;
@@ -118,6 +119,7 @@ namespace TweakerIDE.Tests
                 Assert.Equal("off", Harness.Value("Flag"));
                 Assert.Null(Harness.Value("Old"));
                 Assert.Equal("World", Harness.Value("Name"));
+                Assert.Equal("on", Harness.Value(""));
             }
         }
 
@@ -127,11 +129,14 @@ namespace TweakerIDE.Tests
             using (Harness run = new Harness())
             {
                 Registry.SetValue(Harness.TestKey, "Enabled", 7, RegistryValueKind.DWord);
+                Registry.SetValue(Harness.TestKey, "", "orig");
                 run.Template(true);
                 CheckBox("CheckBox1", "Enabled", "DWORD", "1", "0", false);
                 CheckBox("CheckBox2", "New", "String", "yes", "", true);
+                CheckBox("CheckBox3", "(default)", "String", "on", "off", false);
                 Button("Button1", "{CheckBox1}/r");
                 Button("Button2", "{CheckBox2}/r");
+                Button("Button3", "{CheckBox3}/r");
                 bool[] checks = null;
                 run.RunForm(main =>
                 {
@@ -145,7 +150,8 @@ namespace TweakerIDE.Tests
 
                 Assert.Equal(7, Harness.Value("Enabled"));
                 Assert.Null(Harness.Value("New"));
-                Assert.Equal(new[] { false, false }, checks);
+                Assert.Equal("orig", Harness.Value(""));
+                Assert.Equal(new[] { false, false, false }, checks);
             }
         }
 
