@@ -198,11 +198,6 @@ namespace TweakerIDE.Tests
             return (T)target.GetType().GetField(field, Any).GetValue(target);
         }
 
-        public static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, Any).SetValue(target, value);
-        }
-
         public static object Call(object target, string method, params object[] args)
         {
             MethodInfo m = target.GetType().GetMethods(Any).Single(x => x.Name == method && x.GetParameters().Length == args.Length);
