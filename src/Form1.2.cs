@@ -696,6 +696,7 @@ namespace TweakerIDE
             ctrl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.button1_KeyUp);
             ctrl.Click += new System.EventHandler(this.button1_Click);
             panel1.Controls.Add(ctrl);
+            ctrl.BringToFront();
             if (ctrl is TextBox) HideCaret(ctrl.Handle);
 
             ctl.strID = ctrl.Name;

@@ -36,12 +36,15 @@ namespace TweakerIDE.Tests
             {
                 run.Template(false);
                 Process pointer = null;
+                int behind = 0;
                 run.RunForm(main =>
                 {
                     ToolStrip strip = Harness.Get<ToolStrip>(main, "toolStrip1");
-                    strip.Items["tsbAddTextBox"].PerformClick();
-                    strip.Items["toolStripButton1"].PerformClick();
-                    strip.Items["toolStripButton2"].PerformClick();
+                    foreach (string tool in new[] { "tsbAddTextBox", "toolStripButton1", "toolStripButton2" })
+                    {
+                        strip.Items[tool].PerformClick();
+                        if (Page(main).Controls[0] != Harness.Get<Control>(main, "SelectedObj")) behind++;
+                    }
                     Point button = OnScreen(strip, "tsbAddButton");
                     pointer = Harness.Pointer(button, button);
                     return true;
@@ -57,6 +60,7 @@ namespace TweakerIDE.Tests
                 {
                     Assert.True(records.Exists("Controls.xml", id), id);
                 }
+                Assert.Equal(0, behind);
                 SavetoXML dropped = Harness.Record("CheckBox1");
                 Assert.Equal(new Point(165, 130), new Point(dropped.LocationX, dropped.LocationY));
                 Assert.Equal("String", dropped.cbType1);
