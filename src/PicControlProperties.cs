@@ -78,7 +78,7 @@ namespace TweakerIDE
             }
         }
 
-        [Category("Image")]
+        [Category("Picture")]
         [Description("Path of the image file to show, e.g. C:\\Windows\\Web\\Wallpaper\\img0.jpg")]
         public string Image
         {
@@ -93,7 +93,7 @@ namespace TweakerIDE
             }
         }
 
-        [Category("Image")]
+        [Category("Picture")]
         [Description("View and Set lets the user of the tool replace the image by clicking it")]
         public string PictureBoxStyle
         {

@@ -222,6 +222,36 @@ namespace TweakerIDE.Tests
         }
 
         [Fact]
+        public void PictureImageAndStyleAreSetThroughTheirGridRows()
+        {
+            using (Harness run = new Harness())
+            {
+                run.Template(false);
+                Harness.Add("PictureBox", "PictureBox1", 20, 20, null);
+                run.RunForm(main =>
+                {
+                    Select(main, "PictureBox1");
+                    PropertyGrid grid = Harness.Get<PropertyGrid>(main, "PropGrid");
+                    GridItem root = grid.SelectedGridItem;
+                    while (root.Parent != null) root = root.Parent;
+                    foreach (GridItem category in root.GridItems)
+                    {
+                        foreach (GridItem row in category.GridItems)
+                        {
+                            if (row.Label == "Image") row.PropertyDescriptor.SetValue(grid.SelectedObject, "pic.png");
+                            if (row.Label == "PictureBoxStyle") row.PropertyDescriptor.SetValue(grid.SelectedObject, "View and Set");
+                        }
+                    }
+                    GridEdit(main);
+                    return true;
+                });
+
+                SavetoXML record = Harness.Record("PictureBox1");
+                Assert.Equal(new[] { "pic.png", "View and Set" }, new[] { record.FilePath, record.PictureBoxStyle });
+            }
+        }
+
+        [Fact]
         public void PageSelectedByAClickTakesCaptionAndSizeFromTheGrid()
         {
             using (Harness run = new Harness())
