@@ -405,6 +405,8 @@ namespace TweakerIDE
                 tmp.ProgramIcon = Tabprop.ProgIcon;
                 tmp.ProgramLicense = Tabprop.LicenseAgreement;
                 tmp.ProgramVersion = Tabprop.ProgVersion;
+                // The stored name is decrypted the same way before it is checked.
+                sProg = EncDec.Decrypt(tmp.ProgramName, tmp.ProgramGuid);
                 if (Tabprop.ProgName != "" | Tabprop.ProgName != null)
                 {
                     // A grid name equal to this fixed 15-character string is always stored. Other

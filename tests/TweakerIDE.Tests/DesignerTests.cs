@@ -292,6 +292,7 @@ namespace TweakerIDE.Tests
                 {
                     TabControlProperties page = Harness.Get<TabControlProperties>(main, "Tabprop");
                     page.Author = "Ann";
+                    GridEdit(main);
                     page.ProgName = "Tweaks";
                     GridEdit(main);
                     page.Author = "Bob";
