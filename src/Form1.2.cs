@@ -1045,17 +1045,15 @@ namespace TweakerIDE
                                 {
                                     // Deleting under these root keys is refused. The SYSTEM and
                                     // HARDWARE branches are matched as prefixes, the rest only as
-                                    // exact paths. The path is upper-cased but compared with
-                                    // mixed-case text, so the entries containing "Microsoft" never
-                                    // match.
+                                    // exact paths, in any letter case.
                                     if(ctl.regKeyPath1.ToUpper().IndexOf("HKEY_LOCAL_MACHINE\\SYSTEM") == 0 |
                                         ctl.regKeyPath1.ToUpper().IndexOf("HKEY_LOCAL_MACHINE\\HARDWARE") == 0 |
                         				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE" |
                         				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\" |
-                        				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft" |
-                        				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\" |
-                        				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows" |
-                        				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\" |
+                        				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\MICROSOFT" |
+                        				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\MICROSOFT\\" |
+                        				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\MICROSOFT\\WINDOWS" |
+                        				ctl.regKeyPath1.ToUpper() == "HKEY_LOCAL_MACHINE\\SOFTWARE\\MICROSOFT\\WINDOWS\\" |
                         				ctl.regKeyPath1.ToUpper() == "HKEY_CLASSES_ROOT\\CLSID" |
                         				ctl.regKeyPath1.ToUpper() == "HKEY_CLASSES_ROOT\\CLSID\\")  
                                         {

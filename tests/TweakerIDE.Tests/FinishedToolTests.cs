@@ -158,33 +158,40 @@ namespace TweakerIDE.Tests
         [Fact]
         public void DeleteOnUncheckUnderAProtectedRootIsRefused()
         {
-            const string Protected = @"HKEY_LOCAL_MACHINE\SYSTEM\TweakerIDETest";
-            using (Harness run = new Harness())
+            // A branch of SYSTEM, and the exact software key of the system's maker.
+            foreach (string Protected in new[] { @"HKEY_LOCAL_MACHINE\SYSTEM\TweakerIDETest", @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft" })
             {
-                try
+                using (Harness run = new Harness())
                 {
-                    Registry.SetValue(Protected, "Kept", "1");
-                    run.Template(true);
-                    Harness.Add("CheckBox", "CheckBox1", 20, 20, record =>
+                    try
                     {
-                        record.regKeyPath1 = Protected;
-                        record.valuename1 = "Kept";
-                        record.datavalue1 = "1";
-                        record.deleteUncheckedValue = "True";
-                    });
-                    run.RunForm(main =>
-                    {
-                        Click(main, Boxes(main)[0]);
-                        Apply(main);
-                        return true;
-                    });
+                        Registry.SetValue(Protected, "TweakerIDEKept", "1");
+                        run.Template(true);
+                        Harness.Add("CheckBox", "CheckBox1", 20, 20, record =>
+                        {
+                            record.regKeyPath1 = Protected;
+                            record.valuename1 = "TweakerIDEKept";
+                            record.datavalue1 = "1";
+                            record.deleteUncheckedValue = "True";
+                        });
+                        run.RunForm(main =>
+                        {
+                            Click(main, Boxes(main)[0]);
+                            Apply(main);
+                            return true;
+                        });
 
-                    Assert.Contains("THIS FUNCTION IS PROHIBITED", run.Shown);
-                    Assert.Equal("1", Registry.GetValue(Protected, "Kept", null));
-                }
-                finally
-                {
-                    Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\TweakerIDETest", false);
+                        Assert.Contains("THIS FUNCTION IS PROHIBITED", run.Shown);
+                        Assert.Equal("1", Registry.GetValue(Protected, "TweakerIDEKept", null));
+                    }
+                    finally
+                    {
+                        Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\TweakerIDETest", false);
+                        using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft", true))
+                        {
+                            if (key != null) key.DeleteValue("TweakerIDEKept", false);
+                        }
+                    }
                 }
             }
         }
