@@ -489,10 +489,9 @@ namespace TweakerIDE
                             this.ExportRegistry(toXML.regKeyPath1, (@"tools\default\" + toXML.ProgramGuid + @"\") + this.TextBoxArray[index].Name);
                         }
                     }
-                    // This is evaluated for every TextBox, including the "(default)" case. A value
-                    // that is present stores the box's current text, and a missing one stores the
-                    // ProgramGuid marker, replacing anything written above.
-                    if (Microsoft.Win32.Registry.GetValue(toXML.regKeyPath1, toXML.valuename1, null) != null)
+                    // For a named value, one that is present stores the box's current text, and a
+                    // missing one stores the ProgramGuid marker.
+                    else if (Microsoft.Win32.Registry.GetValue(toXML.regKeyPath1, toXML.valuename1, null) != null)
                     {
                         if (toXML.ViewOnly)
                         {

@@ -130,19 +130,30 @@ namespace TweakerIDE.Tests
             {
                 Registry.SetValue(Harness.TestKey, "Enabled", 7, RegistryValueKind.DWord);
                 Registry.SetValue(Harness.TestKey, "", "orig");
+                Registry.SetValue(Harness.TestKey + @"\Sub", "", "text");
                 run.Template(true);
                 CheckBox("CheckBox1", "Enabled", "DWORD", "1", "0", false);
                 CheckBox("CheckBox2", "New", "String", "yes", "", true);
                 CheckBox("CheckBox3", "(default)", "String", "on", "off", false);
+                Harness.Add("TextBox", "TextBox1", 20, 80, record =>
+                {
+                    record.regKeyPath1 = Harness.TestKey + @"\Sub";
+                    record.valuename1 = "(default)";
+                });
                 Button("Button1", "{CheckBox1}/r");
                 Button("Button2", "{CheckBox2}/r");
                 Button("Button3", "{CheckBox3}/r");
+                Button("Button4", "{TextBox1}/r");
                 bool[] checks = null;
                 run.RunForm(main =>
                 {
                     foreach (CheckBox box in Boxes(main)) Click(main, box);
+                    Harness.Get<TextBox[]>(main, "TextBoxArray")[0].Text = "typed";
                     Apply(main);
                     Assert.Equal("yes", Harness.Value("New"));
+                    Assert.Equal("typed", Registry.GetValue(Harness.TestKey + @"\Sub", "", null));
+                    // A value added to the text box's key since the first start is no part of it.
+                    Registry.SetValue(Harness.TestKey + @"\Sub", "Later", "x");
                     foreach (Button button in Harness.Get<Button[]>(main, "ButtonArray")) button.PerformClick();
                     checks = Boxes(main).Select(box => box.Checked).ToArray();
                     return true;
@@ -151,6 +162,8 @@ namespace TweakerIDE.Tests
                 Assert.Equal(7, Harness.Value("Enabled"));
                 Assert.Null(Harness.Value("New"));
                 Assert.Equal("orig", Harness.Value(""));
+                Assert.Equal("text", Registry.GetValue(Harness.TestKey + @"\Sub", "", null));
+                Assert.Equal("x", Registry.GetValue(Harness.TestKey + @"\Sub", "Later", null));
                 Assert.Equal(new[] { false, false, false }, checks);
             }
         }
