@@ -973,10 +973,9 @@ namespace TweakerIDE
                         {
                             try
                             {
-                                // {app.path}\ is replaced with the program folder, but only when
-                                // it appears after the first character. IndexOf returns 0 for a
-                                // match at the very start.
-                                if (ctl.datavalue1.ToLower().IndexOf("{app.path}\\") > 0)
+                                // {app.path}\ is replaced with the program folder wherever it
+                                // appears, the very start included.
+                                if (ctl.datavalue1.ToLower().IndexOf("{app.path}\\") > -1)
                                 {
                                     ctl.datavalue1 =  
                                         ctl.datavalue1.Replace("{app.path}\\", AppDomain.CurrentDomain.BaseDirectory);

@@ -357,7 +357,8 @@ namespace TweakerIDE
                     object data = Registry.GetValue(ctl.regKeyPath1, valuename, null);
                     if (ctl.datavalue1 != "")
                     {
-                        CheckBoxArray[i].Checked = data != null && data.ToString() == ctl.datavalue1;
+                        // Apply writes {app.path}\ as the program folder, so it is compared that way.
+                        CheckBoxArray[i].Checked = data != null && data.ToString() == ctl.datavalue1.Replace("{app.path}\\", AppDomain.CurrentDomain.BaseDirectory);
                     }
                     else if (valuename == null)
                     {

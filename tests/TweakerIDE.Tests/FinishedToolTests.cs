@@ -101,16 +101,19 @@ namespace TweakerIDE.Tests
                 CheckBox("CheckBox2", "Flag", "String", "on", "off", false);
                 CheckBox("CheckBox3", "Old", "String", "x", "", true);
                 CheckBox("CheckBox4", "(default)", "String", "on", "off", false);
+                CheckBox("CheckBox5", "Tool", "String", @"{app.path}\tool.exe", "", true);
                 Harness.Add("TextBox", "TextBox1", 20, 80, record =>
                 {
                     record.regKeyPath1 = Harness.TestKey;
                     record.valuename1 = "Name";
                 });
+                bool toolShown = false;
                 run.RunForm(main =>
                 {
                     foreach (CheckBox box in Boxes(main)) Click(main, box);
                     Harness.Get<TextBox[]>(main, "TextBoxArray")[0].Text = "World";
                     Apply(main);
+                    toolShown = Boxes(main)[4].Checked;
                     return true;
                 });
 
@@ -120,6 +123,8 @@ namespace TweakerIDE.Tests
                 Assert.Null(Harness.Value("Old"));
                 Assert.Equal("World", Harness.Value("Name"));
                 Assert.Equal("on", Harness.Value(""));
+                Assert.Equal(AppDomain.CurrentDomain.BaseDirectory + "tool.exe", Harness.Value("Tool"));
+                Assert.True(toolShown);
             }
         }
 
