@@ -138,20 +138,20 @@ namespace TweakerIDE
                         // space itself.
                         ObjShow.StartInfo.Arguments = s.FilePath.Substring(s.FilePath.IndexOf(" "));
 
-                        // A quote anywhere means the program path was quoted, so the split at the
-                        // first space above is replaced. This handles paths like "C:\My
-                        // Tools\x.exe" -a.
+                        // A quote at the very start means the program path was quoted, so the
+                        // split at the first space above is replaced. This handles paths like
+                        // "C:\My Tools\x.exe" -a. A quote further on belongs to the arguments.
                         int Qcount = s.FilePath.IndexOf('"');
 
-                        if (Qcount >= 0)
+                        if (Qcount == 0)
                         {
-                            // The search for the closing quote starts at index 1, so the opening
-                            // quote is assumed to be at index 0. FileName keeps both quotes.
-                            // Arguments start two characters past the closing quote, skipping the
-                            // quote and one separator space.
+                            // The closing quote is searched from index 1. FileName is the path
+                            // between the quotes. Arguments start right past the closing quote
+                            // and, as above, keep their leading space; a quoted path alone has
+                            // none.
                             Qcount = s.FilePath.IndexOf('"', 1);
-                            ObjShow.StartInfo.FileName = s.FilePath.Substring(0, Qcount + 1);
-                            ObjShow.StartInfo.Arguments = s.FilePath.Substring(Qcount + 2);
+                            ObjShow.StartInfo.FileName = s.FilePath.Substring(1, Qcount - 1);
+                            ObjShow.StartInfo.Arguments = s.FilePath.Substring(Qcount + 1);
 
                         }
                         // " del " must be found past index 0 and with spaces on both sides, so a

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -253,15 +255,29 @@ namespace TweakerIDE.Tests
                 Button("Button1", "{monitoroff}/c");
                 Button("Button2", "{opencd}/c");
                 Button("Button3", "{closecd}/c");
+                // A program path in quotes, alone, and a program with a quoted argument.
+                string script = Path.Combine(run.Folder, "my tools", "run.sh");
+                Directory.CreateDirectory(Path.GetDirectoryName(script));
+                File.WriteAllText(script, "#!/bin/sh\necho ran >> \"" + run.Folder + "/ran.txt\"\n");
+                Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
+                Button("Button4", "\"" + script + "\"");
+                Button("Button5", "/bin/sh \"" + script + "\"");
+                string ran = Path.Combine(run.Folder, "ran.txt");
                 int before = -1;
+                DateTime until = DateTime.Now.AddSeconds(10);
                 run.RunForm(main =>
                 {
                     before = run.Shown.Count;
-                    foreach (Button button in Harness.Get<Button[]>(main, "ButtonArray")) button.PerformClick();
+                    foreach (Button button in Harness.Get<Button[]>(main, "ButtonArray").Take(4)) button.PerformClick();
                     return true;
-                }, main => true);
+                }, main => File.Exists(ran) || DateTime.Now > until, main =>
+                {
+                    Harness.Get<Button[]>(main, "ButtonArray")[4].PerformClick();
+                    return true;
+                }, main => File.ReadAllLines(ran).Length == 2 || DateTime.Now > until);
 
                 Assert.Equal(before, run.Shown.Count);
+                Assert.Equal(new[] { "ran", "ran" }, File.ReadAllLines(ran));
             }
         }
     }
