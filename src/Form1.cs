@@ -97,7 +97,7 @@ namespace TweakerIDE
                     }
                     else if (s.FilePath.Trim().ToUpper() == "F2")
                     {
-                        SendKeys.Send("^{F10}");
+                        SendKeys.Send("^{F2}");
                         return;
                     }
                     else if (s.FilePath.Trim().ToUpper() == "F5")
