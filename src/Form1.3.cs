@@ -19,15 +19,15 @@ namespace TweakerIDE
                 switch (StrHive)
                 {
                     case "HKEY_LOCAL_MACHINE":
-                        Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegPath, true).DeleteValue(ValueName);
+                        using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegPath, true)) key.DeleteValue(ValueName);
                         break;
 
                     case "HKEY_CURRENT_USER":
-                        Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegPath, true).DeleteValue(ValueName, true);
+                        using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegPath, true)) key.DeleteValue(ValueName, true);
                         break;
 
                     case "HKEY_CLASSES_ROOT":
-                        Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath, true).DeleteValue(ValueName, true);
+                        using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegPath, true)) key.DeleteValue(ValueName, true);
                         break;
                 }
             }
@@ -134,6 +134,7 @@ namespace TweakerIDE
                     if (RegistryPath.Substring(0, RegistryPath.IndexOf(@"\")) == "HKEY_CURRENT_USER")
                     {
                         key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegistryPath.Substring(RegistryPath.IndexOf(@"\") + 1));
+                        using (key)
                         if (FindSubKeys && (key != null))
                         {
                             subKeyNames = key.GetSubKeyNames();
@@ -159,6 +160,7 @@ namespace TweakerIDE
                     else if (RegistryPath.Substring(0, RegistryPath.IndexOf(@"\")) == "HKEY_CLASSES_ROOT")
                     {
                         key = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(RegistryPath.Substring(RegistryPath.IndexOf(@"\") + 1));
+                        using (key)
                         if (FindSubKeys && (key != null))
                         {
                             subKeyNames = key.GetSubKeyNames();
@@ -177,6 +179,7 @@ namespace TweakerIDE
                     return false;
                 }
                 key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(RegistryPath.Substring(RegistryPath.IndexOf(@"\") + 1));
+                using (key)
                 if (FindSubKeys && (key != null))
                 {
                     subKeyNames = key.GetSubKeyNames();
@@ -216,6 +219,7 @@ namespace TweakerIDE
                 {
                     key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\RegDevelop\Default\" + toXML.ProgramGuid, true);
                 }
+                using (key)
                 if (key != null)
                 {
                     string matchString = "";
