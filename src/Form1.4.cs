@@ -345,17 +345,17 @@ namespace TweakerIDE
                 tmp.Info("Controls.xml", "Form0");
                 tmp.strID = tabPage1.Name;
                 tmp.TabCaption = Tabprop.Name;
-                // The page size is only taken from the grid when the tab control is at least 260 x
-                // 350. Below that, the too-small side is forced to its minimum and the grid is
-                // refreshed so it shows the corrected value.
-                if (tabControl1.Height > 259 && tabControl1.Width > 349)
+                // The page size is only taken from the grid when it is at least 260 x 350. Below
+                // that, the too-small side is forced to its minimum and the grid is refreshed so it
+                // shows the corrected value, which is also the one stored.
+                if (Tabprop.Height > 259 && Tabprop.Width > 349)
                 {
                     tmp.Height = Tabprop.Height;
                     tmp.Width = Tabprop.Width;
                 }
                 else
                 {
-                    if (tabControl1.Height > 259)
+                    if (Tabprop.Height > 259)
                     {
                         // When only the width is too small, the height comes from the value
                         // already stored in Form0, not from the grid. The same applies to the
@@ -365,13 +365,15 @@ namespace TweakerIDE
                     else
                         Tabprop.Height = 260;
 
-                    if (tabControl1.Width > 349)
+                    if (Tabprop.Width > 349)
                     {
                         Tabprop.Width = tmp.Width;
                     }
                     else
                         Tabprop.Width = 350;
                     PropGrid.Refresh();
+                    tmp.Height = Tabprop.Height;
+                    tmp.Width = Tabprop.Width;
                 }
                 // The stored author is decrypted with the program GUID as the key. The same GUID
                 // must be used for Encrypt below, or the value cannot be read back.

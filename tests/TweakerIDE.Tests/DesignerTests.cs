@@ -260,6 +260,8 @@ namespace TweakerIDE.Tests
                 Harness.Add("Button", "Button1", 20, 20, null);
                 object selected = "";
                 int width = 0;
+                SavetoXML form = null;
+                int[] small = null;
                 run.RunForm(main =>
                 {
                     Select(main, "Button1");
@@ -270,15 +272,21 @@ namespace TweakerIDE.Tests
                     page.Height = 300;
                     page.Width = 420;
                     GridEdit(main);
-                    width = Harness.Get<TabControl>(main, "tabControl1").Width;
+                    TabControl tab = Harness.Get<TabControl>(main, "tabControl1");
+                    width = tab.Width;
+                    form = Harness.Form0();
+                    // A height below the page's least is raised to it, on the page and in the file.
+                    page.Height = 100;
+                    GridEdit(main);
+                    small = new[] { tab.Height, Harness.Form0().Height };
                     return true;
                 });
 
                 Assert.Null(selected);
                 Assert.Equal(420, width);
-                SavetoXML form = Harness.Form0();
                 Assert.Equal("Tweaks", form.TabCaption);
                 Assert.Equal(new[] { 300, 420 }, new[] { form.Height, form.Width });
+                Assert.Equal(new[] { 260, 260 }, small);
             }
         }
 
