@@ -50,7 +50,7 @@ namespace TweakerIDE
                     {
                         CheckBoxArray[i] = new CheckBox();
                         CheckBoxArray[i].Name = xNodeCB[i].FirstChild.InnerXml;
-                        CheckBoxArray[i].Text = xNodeCB[i].ChildNodes[1].InnerXml;
+                        CheckBoxArray[i].Text = xNodeCB[i].ChildNodes[1].InnerText;
                         // CheckBox records are read by fixed child position: 0 is the name, 1 the
                         // caption, 11 to 14 are Left, Top, Height and Width. Reordering or
                         // inserting child elements in the saved XML shifts these reads or makes
@@ -74,7 +74,7 @@ namespace TweakerIDE
                     {
                         CheckBox cbox = new CheckBox();
                         cbox.Name = xNodeCB[i].FirstChild.InnerXml;
-                        cbox.Text = xNodeCB[i].ChildNodes[1].InnerXml;
+                        cbox.Text = xNodeCB[i].ChildNodes[1].InnerText;
                         cbox.Left = int.Parse(xNodeCB[i].ChildNodes[11].InnerXml);
                         cbox.Top = int.Parse(xNodeCB[i].ChildNodes[12].InnerXml);
                         cbox.Height = int.Parse(xNodeCB[i].ChildNodes[13].InnerXml);
@@ -111,7 +111,7 @@ namespace TweakerIDE
                     {
                         ButtonArray[i] = new Button();
                         ButtonArray[i].Name = xNodeBtn[i].FirstChild.InnerXml;
-                        ButtonArray[i].Text = xNodeBtn[i].ChildNodes[1].InnerXml;
+                        ButtonArray[i].Text = xNodeBtn[i].ChildNodes[1].InnerText;
                         // Button records keep geometry at child positions 3 to 6 in the order
                         // Left, Top, Height, Width.
                         ButtonArray[i].Left = int.Parse(xNodeBtn[i].ChildNodes[3].InnerXml);
@@ -129,7 +129,7 @@ namespace TweakerIDE
                     {
                         Button btn = new Button();
                         btn.Name = xNodeBtn[i].FirstChild.InnerXml;
-                        btn.Text = xNodeBtn[i].ChildNodes[1].InnerXml;
+                        btn.Text = xNodeBtn[i].ChildNodes[1].InnerText;
                         btn.Left = int.Parse(xNodeBtn[i].ChildNodes[3].InnerXml);
                         btn.Top = int.Parse(xNodeBtn[i].ChildNodes[4].InnerXml);
                         btn.Height = int.Parse(xNodeBtn[i].ChildNodes[5].InnerXml);
@@ -215,7 +215,7 @@ namespace TweakerIDE
                     {
                         LabelArray[i] = new Label();
                         LabelArray[i].Name = xNodeLbl[i].FirstChild.InnerXml;
-                        LabelArray[i].Text = xNodeLbl[i].ChildNodes[1].InnerXml;
+                        LabelArray[i].Text = xNodeLbl[i].ChildNodes[1].InnerText;
                         // Label records hold only the name, the caption, and Left and Top at
                         // positions 2 and 3. The size comes from AutoSize.
                         LabelArray[i].Left = int.Parse(xNodeLbl[i].ChildNodes[2].InnerXml);
@@ -231,7 +231,7 @@ namespace TweakerIDE
                     {
                         Label lbl = new Label();
                         lbl.Name = xNodeLbl[i].FirstChild.InnerXml;
-                        lbl.Text = xNodeLbl[i].ChildNodes[1].InnerXml;
+                        lbl.Text = xNodeLbl[i].ChildNodes[1].InnerText;
                         lbl.Left = int.Parse(xNodeLbl[i].ChildNodes[2].InnerXml);
                         lbl.Top = int.Parse(xNodeLbl[i].ChildNodes[3].InnerXml);
                         lbl.Tag = i.ToString();

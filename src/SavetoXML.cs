@@ -87,17 +87,17 @@ namespace TweakerIDE
                     // ID is read.
                     if (nodelist[i].FirstChild.InnerXml == ID)
                     {
-                        strID = nodelist[i].FirstChild.InnerXml;
-                        strName = nodelist[i].ChildNodes[1].InnerXml;
-                        regKeyPath1 = nodelist[i].ChildNodes[2].InnerXml;
-                        cbType1 = nodelist[i].ChildNodes[3].InnerXml;
-                        valuename1 = nodelist[i].ChildNodes[4].InnerXml;
-                        datavalue1 = nodelist[i].ChildNodes[5].InnerXml;
-                        deleteUncheckedValue = nodelist[i].ChildNodes[6].InnerXml;
-                        regKeyPath2 = nodelist[i].ChildNodes[7].InnerXml;
-                        cbType2 = nodelist[i].ChildNodes[8].InnerXml;
-                        valuename2 = nodelist[i].ChildNodes[9].InnerXml;
-                        datavalue2 = nodelist[i].ChildNodes[10].InnerXml;
+                        strID = nodelist[i].FirstChild.InnerText;
+                        strName = nodelist[i].ChildNodes[1].InnerText;
+                        regKeyPath1 = nodelist[i].ChildNodes[2].InnerText;
+                        cbType1 = nodelist[i].ChildNodes[3].InnerText;
+                        valuename1 = nodelist[i].ChildNodes[4].InnerText;
+                        datavalue1 = nodelist[i].ChildNodes[5].InnerText;
+                        deleteUncheckedValue = nodelist[i].ChildNodes[6].InnerText;
+                        regKeyPath2 = nodelist[i].ChildNodes[7].InnerText;
+                        cbType2 = nodelist[i].ChildNodes[8].InnerText;
+                        valuename2 = nodelist[i].ChildNodes[9].InnerText;
+                        datavalue2 = nodelist[i].ChildNodes[10].InnerText;
                         LocationX = int.Parse(nodelist[i].ChildNodes[11].InnerXml);
                         LocationY = int.Parse(nodelist[i].ChildNodes[12].InnerXml);
                         Height = int.Parse(nodelist[i].ChildNodes[13].InnerXml);
@@ -115,14 +115,14 @@ namespace TweakerIDE
                 {
                     if (nodelist[i].FirstChild.InnerXml == ID)
                     {
-                        strID = nodelist[i].FirstChild.InnerXml;
-                        strName = nodelist[i].ChildNodes[1].InnerXml;
-                        FilePath = nodelist[i].ChildNodes[2].InnerXml;
+                        strID = nodelist[i].FirstChild.InnerText;
+                        strName = nodelist[i].ChildNodes[1].InnerText;
+                        FilePath = nodelist[i].ChildNodes[2].InnerText;
                         LocationX = int.Parse(nodelist[i].ChildNodes[3].InnerXml);
                         LocationY = int.Parse(nodelist[i].ChildNodes[4].InnerXml);
                         Height = int.Parse(nodelist[i].ChildNodes[5].InnerXml);
                         Width = int.Parse(nodelist[i].ChildNodes[6].InnerXml);
-                        WindowStyle = nodelist[i].ChildNodes[7].InnerXml;
+                        WindowStyle = nodelist[i].ChildNodes[7].InnerText;
                         return;
                     }
                 }
@@ -137,11 +137,11 @@ namespace TweakerIDE
                 {
                     if (nodelist[i].FirstChild.InnerXml == ID)
                     {
-                        strID = nodelist[i].FirstChild.InnerXml;
-                        strName = nodelist[i].ChildNodes[1].InnerXml;
-                        regKeyPath1 = nodelist[i].ChildNodes[2].InnerXml;
-                        cbType1 = nodelist[i].ChildNodes[3].InnerXml;
-                        valuename1 = nodelist[i].ChildNodes[4].InnerXml;
+                        strID = nodelist[i].FirstChild.InnerText;
+                        strName = nodelist[i].ChildNodes[1].InnerText;
+                        regKeyPath1 = nodelist[i].ChildNodes[2].InnerText;
+                        cbType1 = nodelist[i].ChildNodes[3].InnerText;
+                        valuename1 = nodelist[i].ChildNodes[4].InnerText;
                         LocationX = int.Parse(nodelist[i].ChildNodes[5].InnerXml);
                         LocationY = int.Parse(nodelist[i].ChildNodes[6].InnerXml);
                         Width = int.Parse(nodelist[i].ChildNodes[7].InnerXml);
@@ -157,8 +157,8 @@ namespace TweakerIDE
                 {
                     if (nodelist[i].FirstChild.InnerXml == ID)
                     {
-                        strID = nodelist[i].FirstChild.InnerXml;
-                        strName = nodelist[i].ChildNodes[1].InnerXml;
+                        strID = nodelist[i].FirstChild.InnerText;
+                        strName = nodelist[i].ChildNodes[1].InnerText;
                         LocationX = int.Parse(nodelist[i].ChildNodes[2].InnerXml);
                         LocationY = int.Parse(nodelist[i].ChildNodes[3].InnerXml);
                         return;
@@ -175,16 +175,16 @@ namespace TweakerIDE
                 {
                     if (nodelist[i].FirstChild.InnerXml == ID)
                     {
-                        strID = nodelist[i].FirstChild.InnerXml;
-                        regKeyPath1 = nodelist[i].ChildNodes[1].InnerXml;
-                        cbType1 = nodelist[i].ChildNodes[2].InnerXml;
-                        valuename1 = nodelist[i].ChildNodes[3].InnerXml;
+                        strID = nodelist[i].FirstChild.InnerText;
+                        regKeyPath1 = nodelist[i].ChildNodes[1].InnerText;
+                        cbType1 = nodelist[i].ChildNodes[2].InnerText;
+                        valuename1 = nodelist[i].ChildNodes[3].InnerText;
                         LocationX = int.Parse(nodelist[i].ChildNodes[4].InnerXml);
                         LocationY = int.Parse(nodelist[i].ChildNodes[5].InnerXml);
                         Width = int.Parse(nodelist[i].ChildNodes[6].InnerXml);
                         Height = int.Parse(nodelist[i].ChildNodes[7].InnerXml);
-                        FilePath = nodelist[i].ChildNodes[8].InnerXml;
-                        PictureBoxStyle = nodelist[i].ChildNodes[9].InnerXml;
+                        FilePath = nodelist[i].ChildNodes[8].InnerText;
+                        PictureBoxStyle = nodelist[i].ChildNodes[9].InnerText;
                         return;
                     }
                 }
@@ -200,15 +200,15 @@ namespace TweakerIDE
                     else Build = false;
                     // The form's child 1 is written under the name "Name" but is loaded into
                     // strID. AddNewItem and EditValue use the same mapping.
-                    strID = nodelist[i].ChildNodes[1].InnerXml;
-                    TabCaption = nodelist[i].ChildNodes[2].InnerXml;
+                    strID = nodelist[i].ChildNodes[1].InnerText;
+                    TabCaption = nodelist[i].ChildNodes[2].InnerText;
                     Height = int.Parse(nodelist[i].ChildNodes[3].InnerXml);
                     Width = int.Parse(nodelist[i].ChildNodes[4].InnerXml);
-                    Author = nodelist[i].ChildNodes[5].InnerXml;
-                    Copyright = nodelist[i].ChildNodes[6].InnerXml;
-                    ProgramIcon = nodelist[i].ChildNodes[7].InnerXml;
-                    ProgramLicense = nodelist[i].ChildNodes[8].InnerXml;
-                    ProgramName = nodelist[i].ChildNodes[9].InnerXml;
+                    Author = nodelist[i].ChildNodes[5].InnerText;
+                    Copyright = nodelist[i].ChildNodes[6].InnerText;
+                    ProgramIcon = nodelist[i].ChildNodes[7].InnerText;
+                    ProgramLicense = nodelist[i].ChildNodes[8].InnerText;
+                    ProgramName = nodelist[i].ChildNodes[9].InnerText;
 
                     // This uses the same exact "True" rule as Build.
                     if (nodelist[i].ChildNodes[10].InnerXml == "True")
@@ -223,12 +223,12 @@ namespace TweakerIDE
                     }
                     else Accept = false;
 
-                    ProgramVersion = nodelist[i].ChildNodes[12].InnerXml;
-                    ProgramGuid = nodelist[i].ChildNodes[13].InnerXml;
+                    ProgramVersion = nodelist[i].ChildNodes[12].InnerText;
+                    ProgramGuid = nodelist[i].ChildNodes[13].InnerText;
                     IDEHeight = int.Parse(nodelist[i].ChildNodes[14].InnerXml);
                     IDEWidth = int.Parse(nodelist[i].ChildNodes[15].InnerXml);
-                    WindowState = nodelist[i].ChildNodes[16].InnerXml;
-                    ProgramWindowState = nodelist[i].ChildNodes[17].InnerXml;
+                    WindowState = nodelist[i].ChildNodes[16].InnerText;
+                    ProgramWindowState = nodelist[i].ChildNodes[17].InnerText;
                     return;
                 }
             }
@@ -766,27 +766,26 @@ namespace TweakerIDE
                     {
                         if (nodeList[i].FirstChild.InnerXml == strID)
                         {
-                            // Values are assigned through InnerXml, so any text is parsed as XML.
-                            // A string holding markup characters can throw or create elements,
-                            // whereas AddNewItem stores the same fields as escaped text.
-                            nodeList[i].FirstChild.InnerXml = strID;
-                            nodeList[i].ChildNodes[1].InnerXml = strName;
-                            if (regKeyPath1 != null) { nodeList[i].ChildNodes[2].InnerXml = regKeyPath1; }
-                            if (cbType1 != null){ nodeList[i].ChildNodes[3].InnerXml = cbType1; }
-                            if (valuename1 != null){ nodeList[i].ChildNodes[4].InnerXml = valuename1; }
-                            if (datavalue1 != null){ nodeList[i].ChildNodes[5].InnerXml = datavalue1; }
+                            // Text is assigned through InnerText, which escapes markup characters
+                            // the same way AddNewItem stores them, and Info reads them back.
+                            nodeList[i].FirstChild.InnerText = strID;
+                            nodeList[i].ChildNodes[1].InnerText = strName;
+                            if (regKeyPath1 != null) { nodeList[i].ChildNodes[2].InnerText = regKeyPath1; }
+                            if (cbType1 != null){ nodeList[i].ChildNodes[3].InnerText = cbType1; }
+                            if (valuename1 != null){ nodeList[i].ChildNodes[4].InnerText = valuename1; }
+                            if (datavalue1 != null){ nodeList[i].ChildNodes[5].InnerText = datavalue1; }
                             // The second registry set is updated only when deleteUncheckedValue is
                             // exactly "False". For any other value, its stored children keep their
                             // old contents.
                             if (deleteUncheckedValue != null)
                             {
-                                nodeList[i].ChildNodes[6].InnerXml = deleteUncheckedValue;
+                                nodeList[i].ChildNodes[6].InnerText = deleteUncheckedValue;
                                 if (deleteUncheckedValue == "False")
                                 {
-                                    if (regKeyPath2 != null){ nodeList[i].ChildNodes[7].InnerXml = regKeyPath2;}
-                                    if (cbType2 != null){ nodeList[i].ChildNodes[8].InnerXml = cbType2;}
-                                    if (valuename2 != null){ nodeList[i].ChildNodes[9].InnerXml = valuename2;}
-                                    if (datavalue2 != null){ nodeList[i].ChildNodes[10].InnerXml = datavalue2; }
+                                    if (regKeyPath2 != null){ nodeList[i].ChildNodes[7].InnerText = regKeyPath2;}
+                                    if (cbType2 != null){ nodeList[i].ChildNodes[8].InnerText = cbType2;}
+                                    if (valuename2 != null){ nodeList[i].ChildNodes[9].InnerText = valuename2;}
+                                    if (datavalue2 != null){ nodeList[i].ChildNodes[10].InnerText = datavalue2; }
                                 }
                             }
                             // Positions and sizes are ints, so they are always written, unlike the
@@ -816,23 +815,23 @@ namespace TweakerIDE
                         // Build, the sizes, ViewOnly and Accept are always written. The string
                         // fields are skipped when null.
                         nodeList[0].FirstChild.InnerXml = Build.ToString();
-                        if (strID != null){ nodeList[0].ChildNodes[1].InnerXml = strID;}
-                        if (TabCaption != null) { nodeList[0].ChildNodes[2].InnerXml = TabCaption; }
+                        if (strID != null){ nodeList[0].ChildNodes[1].InnerText = strID;}
+                        if (TabCaption != null) { nodeList[0].ChildNodes[2].InnerText = TabCaption; }
                         nodeList[0].ChildNodes[3].InnerXml = Height.ToString();
                         nodeList[0].ChildNodes[4].InnerXml = Width.ToString();
-                        if (Author != null){ nodeList[0].ChildNodes[5].InnerXml = Author; }
-                        if (Copyright != null) { nodeList[0].ChildNodes[6].InnerXml = Copyright; }
-                        if (ProgramIcon != null) { nodeList[0].ChildNodes[7].InnerXml = ProgramIcon; }
-                        if (ProgramLicense != null) { nodeList[0].ChildNodes[8].InnerXml = ProgramLicense; }
-                        if (ProgramName != null) { nodeList[0].ChildNodes[9].InnerXml = ProgramName; }
+                        if (Author != null){ nodeList[0].ChildNodes[5].InnerText = Author; }
+                        if (Copyright != null) { nodeList[0].ChildNodes[6].InnerText = Copyright; }
+                        if (ProgramIcon != null) { nodeList[0].ChildNodes[7].InnerText = ProgramIcon; }
+                        if (ProgramLicense != null) { nodeList[0].ChildNodes[8].InnerText = ProgramLicense; }
+                        if (ProgramName != null) { nodeList[0].ChildNodes[9].InnerText = ProgramName; }
                         nodeList[0].ChildNodes[10].InnerXml = ViewOnly.ToString();
                         nodeList[0].ChildNodes[11].InnerXml = Accept.ToString();
-                        if (ProgramVersion != null) { nodeList[0].ChildNodes[12].InnerXml = ProgramVersion; }
-                        if (ProgramGuid != null) { nodeList[0].ChildNodes[13].InnerXml = ProgramGuid; }
+                        if (ProgramVersion != null) { nodeList[0].ChildNodes[12].InnerText = ProgramVersion; }
+                        if (ProgramGuid != null) { nodeList[0].ChildNodes[13].InnerText = ProgramGuid; }
                         nodeList[0].ChildNodes[14].InnerXml = IDEHeight.ToString();
                         nodeList[0].ChildNodes[15].InnerXml = IDEWidth.ToString();
-                        if (WindowState != null) { nodeList[0].ChildNodes[16].InnerXml = WindowState; }
-                        if (ProgramWindowState != null) { nodeList[0].ChildNodes[17].InnerXml = ProgramWindowState; }
+                        if (WindowState != null) { nodeList[0].ChildNodes[16].InnerText = WindowState; }
+                        if (ProgramWindowState != null) { nodeList[0].ChildNodes[17].InnerText = ProgramWindowState; }
                         XmlTextWriter writer = new XmlTextWriter(strXml, null);
                         writer.Formatting = Formatting.Indented;
                         xmldoc.Save(writer);
@@ -848,16 +847,16 @@ namespace TweakerIDE
                     {
                         if (nodeList[i].FirstChild.InnerXml == strID)
                         {
-                            nodeList[i].FirstChild.InnerXml = strID;
-                            nodeList[i].ChildNodes[1].InnerXml = strName;
-                            if (FilePath != null){ nodeList[i].ChildNodes[2].InnerXml = FilePath; }
+                            nodeList[i].FirstChild.InnerText = strID;
+                            nodeList[i].ChildNodes[1].InnerText = strName;
+                            if (FilePath != null){ nodeList[i].ChildNodes[2].InnerText = FilePath; }
                             nodeList[i].ChildNodes[3].InnerXml = LocationX.ToString();
                             nodeList[i].ChildNodes[4].InnerXml = LocationY.ToString();
                             nodeList[i].ChildNodes[5].InnerXml = Height.ToString();
                             nodeList[i].ChildNodes[6].InnerXml = Width.ToString();
                             // WindowStyle is written without a null check. If WindowStyle is null,
                             // the assignment leaves the element empty.
-                            nodeList[i].ChildNodes[7].InnerXml = WindowStyle;
+                            nodeList[i].ChildNodes[7].InnerText = WindowStyle;
 
                             XmlTextWriter writer = new XmlTextWriter(strXml, null);
                             writer.Formatting = Formatting.Indented;
@@ -879,11 +878,11 @@ namespace TweakerIDE
                     {
                         if (nodeList[i].FirstChild.InnerXml == strID)
                         {
-                            nodeList[i].FirstChild.InnerXml = strID;
-                            nodeList[i].ChildNodes[1].InnerXml = strName;
-                            if (regKeyPath1 != null) { nodeList[i].ChildNodes[2].InnerXml = regKeyPath1; }
-                            if (cbType1 != null){ nodeList[i].ChildNodes[3].InnerXml = cbType1; }
-                            if (valuename1 != null){ nodeList[i].ChildNodes[4].InnerXml = valuename1; }
+                            nodeList[i].FirstChild.InnerText = strID;
+                            nodeList[i].ChildNodes[1].InnerText = strName;
+                            if (regKeyPath1 != null) { nodeList[i].ChildNodes[2].InnerText = regKeyPath1; }
+                            if (cbType1 != null){ nodeList[i].ChildNodes[3].InnerText = cbType1; }
+                            if (valuename1 != null){ nodeList[i].ChildNodes[4].InnerText = valuename1; }
                             nodeList[i].ChildNodes[5].InnerXml = LocationX.ToString();
                             nodeList[i].ChildNodes[6].InnerXml = LocationY.ToString();
                             // Index 7 is Width, because a TextBox has no Height child.
@@ -906,8 +905,8 @@ namespace TweakerIDE
                     {
                         if (nodeList[i].FirstChild.InnerXml == strID)
                         {
-                            nodeList[i].FirstChild.InnerXml = strID;
-                            nodeList[i].ChildNodes[1].InnerXml = strName;
+                            nodeList[i].FirstChild.InnerText = strID;
+                            nodeList[i].ChildNodes[1].InnerText = strName;
                             nodeList[i].ChildNodes[2].InnerXml = LocationX.ToString();
                             nodeList[i].ChildNodes[3].InnerXml = LocationY.ToString();
                             XmlTextWriter writer = new XmlTextWriter(strXml, null);
@@ -931,10 +930,10 @@ namespace TweakerIDE
                         {
                             // PictureBox indexes are one lower than CheckBox indexes because there
                             // is no Name child. Width is at index 6 and Height at index 7.
-                            nodeList[i].FirstChild.InnerXml = strID;
-                            if (regKeyPath1 != null){ nodeList[i].ChildNodes[1].InnerXml = regKeyPath1; }
-                            if (cbType1 != null){ nodeList[i].ChildNodes[2].InnerXml = cbType1; }
-                            if (valuename1 != null){ nodeList[i].ChildNodes[3].InnerXml = valuename1; }
+                            nodeList[i].FirstChild.InnerText = strID;
+                            if (regKeyPath1 != null){ nodeList[i].ChildNodes[1].InnerText = regKeyPath1; }
+                            if (cbType1 != null){ nodeList[i].ChildNodes[2].InnerText = cbType1; }
+                            if (valuename1 != null){ nodeList[i].ChildNodes[3].InnerText = valuename1; }
                             nodeList[i].ChildNodes[4].InnerXml = LocationX.ToString();
                             nodeList[i].ChildNodes[5].InnerXml = LocationY.ToString();
                             nodeList[i].ChildNodes[6].InnerXml = Width.ToString();
@@ -943,12 +942,12 @@ namespace TweakerIDE
                             // instead of keeping it.
                             if (FilePath != null)
                             {
-                                nodeList[i].ChildNodes[8].InnerXml = FilePath;
+                                nodeList[i].ChildNodes[8].InnerText = FilePath;
                             }
-                            else { nodeList[i].ChildNodes[8].InnerXml = "";}
+                            else { nodeList[i].ChildNodes[8].InnerText = "";}
                             // PictureBoxStyle is written without a null check. Its field starts as
                             // an empty string.
-                            nodeList[i].ChildNodes[9].InnerXml = PictureBoxStyle;
+                            nodeList[i].ChildNodes[9].InnerText = PictureBoxStyle;
                             XmlTextWriter writer = new XmlTextWriter(strXml, null);
                             writer.Formatting = Formatting.Indented;
                             xmldoc.Save(writer);

@@ -211,6 +211,8 @@ namespace TweakerIDE.Tests
                     grid.ValueData1 = "1";
                     GridEdit(main);
                     notice = Harness.Get<Label>(main, "lblNotice").Text;
+                    grid.Caption = "Tom & <Jerry>";
+                    GridEdit(main);
                     return true;
                 });
 
@@ -218,6 +220,7 @@ namespace TweakerIDE.Tests
                 Assert.Equal(new[] { Harness.TestKey, "DWORD", "Enabled", "1" }, new[] { record.regKeyPath1, record.cbType1, record.valuename1, record.datavalue1 });
                 Assert.Equal(new[] { Harness.TestKey, "DWORD", "Enabled", "0" }, new[] { record.regKeyPath2, record.cbType2, record.valuename2, record.datavalue2 });
                 Assert.Equal("SubKey and Value Name doesn't exist", notice);
+                Assert.Equal("Tom & <Jerry>", record.strName);
             }
         }
 

@@ -54,16 +54,21 @@ namespace TweakerIDE.Tests
             {
                 run.Template(false);
                 Harness.Add("TextBox", "TextBox1", 40, 50, null);
+                Harness.Add("Label", "Label1", 40, 90, record => record.strName = "Tom & <Jerry>");
                 Control loaded = null;
+                string caption = null;
                 run.RunForm(main =>
                 {
                     loaded = Harness.Get<Panel>(main, "panel1").Controls["TextBox1"];
+                    caption = Harness.Get<Panel>(main, "panel1").Controls["Label1"].Text;
                     return true;
                 });
 
                 Assert.IsType<TextBox>(loaded);
                 Assert.Equal(40, loaded.Left);
                 Assert.Equal(50, loaded.Top);
+                Assert.Equal("Tom & <Jerry>", caption);
+                Assert.Equal("Tom & <Jerry>", Harness.Record("Label1").strName);
             }
         }
     }
