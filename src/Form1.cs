@@ -719,7 +719,7 @@ namespace TweakerIDE
             }
             else if (SelectedObj is PictureBox)
             {
-                if (PBprop.ValueName != "" && !SubKeyExist(PBprop.RegPath, false) && PBprop.ValueName.ToLower() != "(default)")
+                if (PBprop.ValueName != "" && SubKeyExist(PBprop.RegPath, false) && PBprop.ValueName.ToLower() != "(default)")
                 {
                     if (Microsoft.Win32.Registry.GetValue(PBprop.RegPath, PBprop.ValueName, null) != null)
                     {

@@ -231,9 +231,16 @@ namespace TweakerIDE.Tests
             {
                 run.Template(false);
                 Harness.Add("PictureBox", "PictureBox1", 20, 20, null);
+                Microsoft.Win32.Registry.SetValue(Harness.TestKey, "Img", "pic.png");
+                string notice = null;
                 run.RunForm(main =>
                 {
                     Select(main, "PictureBox1");
+                    PicControlProperties picture = Harness.Get<PicControlProperties>(main, "PBprop");
+                    picture.RegPath = Harness.TestKey;
+                    picture.ValueName = "Img";
+                    GridEdit(main);
+                    notice = Harness.Get<Label>(main, "lblNotice").Text;
                     PropertyGrid grid = Harness.Get<PropertyGrid>(main, "PropGrid");
                     GridItem root = grid.SelectedGridItem;
                     while (root.Parent != null) root = root.Parent;
@@ -251,6 +258,7 @@ namespace TweakerIDE.Tests
 
                 SavetoXML record = Harness.Record("PictureBox1");
                 Assert.Equal(new[] { "pic.png", "View and Set" }, new[] { record.FilePath, record.PictureBoxStyle });
+                Assert.Equal("Value Name Exists", notice);
             }
         }
 
