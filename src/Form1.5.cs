@@ -396,6 +396,10 @@ namespace TweakerIDE
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                // No preview runs, so nothing will exit: its end is handled here, which unlocks
+                // the editor and takes back the build and preview marks.
+                ObjShow_Exited(sender, EventArgs.Empty);
+                return;
             }
             // The editor is locked while the preview runs and unlocked again in ObjShow_Exited.
             toolStrip1.Enabled = false;

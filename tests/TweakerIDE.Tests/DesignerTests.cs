@@ -302,6 +302,28 @@ namespace TweakerIDE.Tests
         }
 
         [Fact]
+        public void PreviewThatCannotStartLeavesTheDesignerOpenForEdits()
+        {
+            using (Harness run = new Harness())
+            {
+                run.Template(false);
+                bool[] enabled = null;
+                run.RunForm(main =>
+                {
+                    // The test host's own name is no program, so the preview's start fails.
+                    Harness.Get<ToolStrip>(main, "toolStrip1").Items["tsbView"].PerformClick();
+                    enabled = new[] { Harness.Get<ToolStrip>(main, "toolStrip1").Enabled, Harness.Get<PropertyGrid>(main, "PropGrid").Enabled, Harness.Get<TabControl>(main, "tabControl1").Enabled };
+                    return true;
+                });
+
+                Assert.Equal(new[] { true, true, true }, enabled);
+                SavetoXML form = Harness.Form0();
+                Assert.False(form.Build);
+                Assert.False(form.ViewOnly);
+            }
+        }
+
+        [Fact]
         public void AuthorAndProgramNameAreTakenOnlyOnce()
         {
             using (Harness run = new Harness())
