@@ -384,6 +384,8 @@ namespace TweakerIDE
             ObjShow.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName.ToString();
             ObjShow.StartInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
             ObjShow.SynchronizingObject = this;
+            // Taken off first, so a second preview runs the handler once, not twice.
+            ObjShow.Exited -= new EventHandler(ObjShow_Exited);
             ObjShow.Exited += new EventHandler(ObjShow_Exited);
             // Without EnableRaisingEvents the Exited handler would never fire, and the editor
             // would stay disabled.
