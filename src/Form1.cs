@@ -567,9 +567,9 @@ namespace TweakerIDE
                 //RestorePoint
                 if (Registry.GetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + s.ProgramGuid, "RestorePoint", null) != null)
                 {
-                    // Convert.ToDateTime parses using the current culture. The value is written
-                    // below as M/d/yyyy, so another date order could misread or throw.
-                    DateTime ostime = Convert.ToDateTime(Registry.GetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + s.ProgramGuid, "RestorePoint", null).ToString());
+                    // The value is written below as M/d/yyyy in the invariant culture, and read
+                    // back the same way whatever the user's date order.
+                    DateTime ostime = Convert.ToDateTime(Registry.GetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + s.ProgramGuid, "RestorePoint", null).ToString(), System.Globalization.CultureInfo.InvariantCulture);
                     TimeSpan timespan = DateTime.Now.Subtract(ostime);
                     iDate = (int)timespan.TotalDays;
                 }
@@ -609,7 +609,7 @@ namespace TweakerIDE
                     dtimex = DateTime.Now;
                     // The date is stored without a time, in M/d/yyyy form, and is read back by the
                     // parse above.
-                    Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + s.ProgramGuid, "RestorePoint", String.Format("{0:M/d/yyyy}", dtimex), RegistryValueKind.String);
+                    Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + s.ProgramGuid, "RestorePoint", String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:M/d/yyyy}", dtimex), RegistryValueKind.String);
                 }
                 LoadControls();
                 UpdateCoor();

@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace TweakerIDE.Tests
@@ -69,6 +71,33 @@ namespace TweakerIDE.Tests
                 Assert.Equal(50, loaded.Top);
                 Assert.Equal("Tom & <Jerry>", caption);
                 Assert.Equal("Tom & <Jerry>", Harness.Record("Label1").strName);
+            }
+        }
+
+        [Fact]
+        public void DesignerStartsUnderADayFirstCultureAfterAMonthFirstDate()
+        {
+            using (Harness run = new Harness())
+            {
+                run.Template(false);
+                string key = @"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + Harness.Form0().ProgramGuid;
+                // The last reminder, stored month first, long enough ago to remind again.
+                Registry.SetValue(key, "RestorePoint", "1/25/2026");
+                CultureInfo culture = CultureInfo.DefaultThreadCurrentCulture;
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                bool opened = false;
+                try
+                {
+                    run.RunForm(main => opened = true);
+                }
+                finally
+                {
+                    CultureInfo.DefaultThreadCurrentCulture = culture;
+                }
+
+                Assert.True(opened);
+                Assert.Contains(run.Shown, text => text.Contains("Restore Point"));
+                Assert.Equal(DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture), Registry.GetValue(key, "RestorePoint", null));
             }
         }
     }
