@@ -903,8 +903,9 @@ namespace TweakerIDE
                             {
                                 // An icon outside the tool's icon folder is copied into it, and
                                 // the property is set to the relative path. This keeps the icon
-                                // with the tool when it is zipped.
-                                if (Tabprop.ProgIcon != AppDomain.CurrentDomain.BaseDirectory + "tools\\icon\\" + Path.GetFileName(Tabprop.ProgIcon))
+                                // with the tool when it is zipped. One already there, by its full
+                                // or relative path, is neither deleted nor copied onto itself.
+                                if (Tabprop.ProgIcon != AppDomain.CurrentDomain.BaseDirectory + "tools\\icon\\" + Path.GetFileName(Tabprop.ProgIcon) && Tabprop.ProgIcon != "tools\\icon\\" + Path.GetFileName(Tabprop.ProgIcon))
                                 {
                                     if (File.Exists("tools\\icon\\" + Path.GetFileName(Tabprop.ProgIcon)))
                                     {
