@@ -307,13 +307,13 @@ namespace TweakerIDE
             cResizeR = false;
             cResizeB = false;
             cResizeBR = false;
+            TabResize = false;
             // Settings and XML are written only if a resize actually changed the size. A plain
             // click on panel3 saves nothing.
             if (ChangesMade)
             {
                 ChangesMade = false;
                 panel3.Cursor = Cursors.Default;
-                TabResize = false;
                 LoadSettingstoPropGrid();
                 UpdateControlSettingstoXML();
                 RemoveRectHandle();
