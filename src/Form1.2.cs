@@ -368,6 +368,7 @@ namespace TweakerIDE
                 RectHandle(sender, panel1.BackColor, panel1.BackColor, panel1.BackColor, PrevRectHandleX, PrevRectHandleY, PrevRectHandleW, PrevRectHandleH, g);
                 blHideRectHandle = true;
             }
+            else g.Dispose();
         }
 
         

@@ -34,8 +34,8 @@ namespace TweakerIDE
                 int[] xtab = new int[8] { x, x2, x3, x3, x3, x2, x, x };
                 int[] ytab = new int[8] { y, y, y, y2, y3, y3, y3, y2 };
                 Rectangle controlHandle = new Rectangle(xtab[i], ytab[i], size, size);
-                g.FillRectangle(new System.Drawing.SolidBrush(Fill), controlHandle);
-                g.DrawRectangle(new System.Drawing.Pen(Border), controlHandle);
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(Fill)) g.FillRectangle(brush, controlHandle);
+                using (System.Drawing.Pen pen = new System.Drawing.Pen(Border)) g.DrawRectangle(pen, controlHandle);
             }
 
             float[] dashValues = { 1, 1, 1, 1 };
@@ -58,6 +58,7 @@ namespace TweakerIDE
 
             // g is consumed here, so each call needs a fresh Graphics, such as one from
             // CreateGraphics.
+            dotPen.Dispose();
             g.Dispose();
         }
 
