@@ -772,8 +772,7 @@ namespace TweakerIDE
                             if (isNumeric(CProp.ValueData1.Trim()))
                             {
                                 // int.Parse drops leading zeros, so "007" becomes "7". A digit
-                                // string over int.MaxValue throws, and the empty catch below
-                                // swallows it.
+                                // string over int.MaxValue throws, and the catch below shows it.
                                 CProp.ValueData1 = int.Parse(CProp.ValueData1).ToString();
                                 CProp.ValueType1 = "DWORD";
                             }
@@ -926,12 +925,13 @@ namespace TweakerIDE
                     }
                 }
 
-                // This is reached only when no branch returned early. Every exception is
-                // discarded, so a failed save gives no message.
+                // This is reached only when no branch returned early. An exception skips the
+                // save and is shown.
                 UpdateControlSettingstoXML();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
 
         }

@@ -810,7 +810,7 @@ namespace TweakerIDE
                     xmldoc.XmlResolver = null;
                     xmldoc.Load(strXml);
                     // nodeList[0] throws when the file has no Form element, and the catch below
-                    // then hides the error. Only the first Form is ever updated.
+                    // then shows the error. Only the first Form is ever updated.
                     XmlNodeList nodeList = xmldoc.GetElementsByTagName("Form");
                         // Build, the sizes, ViewOnly and Accept are always written. The string
                         // fields are skipped when null.
@@ -957,8 +957,9 @@ namespace TweakerIDE
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
     }
