@@ -518,10 +518,12 @@ namespace TweakerIDE
         private void Form1_FormClosed(object sender, FormClosedEventArgs e)
         {
             // An enabled mode button means a preview is still running. Its exit handling runs
-            // first, then the process is killed.
+            // first, then the process is killed, its handler taken off: this window is gone by
+            // the time the kill would raise it.
             if (tsbMode.Enabled)
             {
                 ObjShow_Exited(sender, EventArgs.Empty);
+                ObjShow.Exited -= new EventHandler(ObjShow_Exited);
                 ObjShow.Kill();
             }
             // Sizes are stored only in the Normal state, so maximised or minimised sizes are never

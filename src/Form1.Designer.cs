@@ -84,7 +84,6 @@ namespace TweakerIDE
             this.tsbView,
             this.tsbBuild,
             this.tsbAdvance,
-            this.tsbMode,
             this.tsbCrossLine,
             this.toolStripSeparator3,
             this.tsbExamples,
@@ -227,8 +226,11 @@ namespace TweakerIDE
             // 
             // statusStrip1
             // 
+            // The preview mark stands outside toolStrip1, which a preview disables: an item of a
+            // disabled strip reads as disabled, and Form1_FormClosed reads this one.
             this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tsslblControlInformation});
+            this.tsslblControlInformation,
+            this.tsbMode});
             this.statusStrip1.Location = new System.Drawing.Point(0, 528);
             this.statusStrip1.Name = "statusStrip1";
             this.statusStrip1.Size = new System.Drawing.Size(800, 22);

@@ -324,6 +324,39 @@ namespace TweakerIDE.Tests
         }
 
         [Fact]
+        public void DesignerClosedDuringAPreviewEndsIt()
+        {
+            // The preview starts the program's own file, here the test host's name: a stand-in
+            // that waits, as a preview window does until it is closed.
+            string preview = AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName;
+            System.IO.File.WriteAllText(preview, "#!/bin/sh\nsleep 60\n");
+            Process.Start("chmod", "+x \"" + preview + "\"").WaitForExit();
+            try
+            {
+                using (Harness run = new Harness())
+                {
+                    run.Template(false);
+                    Process started = null;
+                    run.RunForm(main =>
+                    {
+                        Harness.Get<ToolStrip>(main, "toolStrip1").Items["tsbView"].PerformClick();
+                        started = Harness.Get<Process>(main, "ObjShow");
+                        return true;
+                    });
+
+                    Assert.True(started.WaitForExit(5000));
+                    SavetoXML form = Harness.Form0();
+                    Assert.False(form.Build);
+                    Assert.False(form.ViewOnly);
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(preview);
+            }
+        }
+
+        [Fact]
         public void AuthorAndProgramNameAreTakenOnlyOnce()
         {
             using (Harness run = new Harness())
