@@ -329,7 +329,7 @@ namespace TweakerIDE.Tests
             // The preview starts the program's own file, here the test host's name: a stand-in
             // that waits, as a preview window does until it is closed.
             string preview = AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName;
-            System.IO.File.WriteAllText(preview, "#!/bin/sh\nsleep 60\n");
+            System.IO.File.WriteAllText(preview, "#!/bin/sh\nexec sleep 60\n");
             Process.Start("chmod", "+x \"" + preview + "\"").WaitForExit();
             try
             {
