@@ -62,7 +62,7 @@ namespace TweakerIDE
             g.Dispose();
         }
 
-        void button1_Click(object sender, EventArgs e)
+        void AllControls_Click(object sender, EventArgs e)
         {
         }
 
@@ -118,12 +118,12 @@ namespace TweakerIDE
 
         }
 
-        private void button1_KeyUp(object sender, KeyEventArgs e)
+        private void AllControls_KeyUp(object sender, KeyEventArgs e)
         {
             CtrlPress = false;
         }
 
-        private void button1_KeyPress(object sender, KeyPressEventArgs e)
+        private void AllControls_KeyPress(object sender, KeyPressEventArgs e)
         {
             
         }
@@ -345,7 +345,7 @@ namespace TweakerIDE
             PropGrid.Enabled = true;
             tsbView.Enabled = true;
             tsbBuild.Enabled = true;
-            tsbAdvance.Enabled = true;
+            tsbDelete.Enabled = true;
             // The mode button is enabled only while a preview runs, and Form1_FormClosed uses it
             // to tell that a preview is still open.
             tsbMode.Enabled = false;
@@ -411,7 +411,7 @@ namespace TweakerIDE
             tsbView.Enabled = false;
             tsbBuild.Enabled = false;
             openToolStripButton.Enabled = false;
-            tsbAdvance.Enabled = false;
+            tsbDelete.Enabled = false;
             tsbMode.Enabled = true;
             tsbCrossLine.Enabled = false;
         }
@@ -489,7 +489,7 @@ namespace TweakerIDE
             Process.Start("http://devblog.example/2007/11/winbubbles-features-gap.html");
         }
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkAuthorSite_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Process.Start("http://devblog.example");
         }
@@ -737,7 +737,7 @@ namespace TweakerIDE
                         // Inside the property grid, or with nothing selected, Delete is passed
                         // through so the grid can edit text.
                         if (PropGridClick | SelectedObj == null) return iReturn;
-                        tsbAdvance_Click(SelectedObj, EventArgs.Empty);
+                        tsbDelete_Click(SelectedObj, EventArgs.Empty);
                     }
                     iReturn = true;
                     break;
@@ -784,7 +784,7 @@ namespace TweakerIDE
         /// A Tag of "click" marks the control as changed, and the red Apply button shows there are
         /// changes to apply.
         /// </summary>
-        private void checkBox1_Click(object sender, EventArgs e)
+        private void ControlArray_Changed(object sender, EventArgs e)
         {
             this.BtnApply.ForeColor = Color.Red;
             ((Control)sender).Tag = "click";

@@ -25,12 +25,12 @@ namespace TweakerIDE
             this.tsbAddButton = new System.Windows.Forms.ToolStripButton();
             this.tsbAddCheckBox = new System.Windows.Forms.ToolStripButton();
             this.tsbAddTextBox = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton2 = new System.Windows.Forms.ToolStripButton();
+            this.tsbAddPictureBox = new System.Windows.Forms.ToolStripButton();
+            this.tsbAddLabel = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.tsbView = new System.Windows.Forms.ToolStripButton();
             this.tsbBuild = new System.Windows.Forms.ToolStripButton();
-            this.tsbAdvance = new System.Windows.Forms.ToolStripButton();
+            this.tsbDelete = new System.Windows.Forms.ToolStripButton();
             this.tsbMode = new System.Windows.Forms.ToolStripButton();
             this.tsbCrossLine = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
@@ -44,7 +44,7 @@ namespace TweakerIDE
             this.lblNotice = new System.Windows.Forms.Label();
             this.lnkDraraRen = new System.Windows.Forms.LinkLabel();
             this.lnkWinBubble = new System.Windows.Forms.LinkLabel();
-            this.linkLabel1 = new System.Windows.Forms.LinkLabel();
+            this.lnkAuthorSite = new System.Windows.Forms.LinkLabel();
             this.lblUrl = new System.Windows.Forms.LinkLabel();
             this.panel3 = new System.Windows.Forms.Panel();
             this.tabControl1 = new System.Windows.Forms.TabControl();
@@ -78,12 +78,12 @@ namespace TweakerIDE
             this.tsbAddButton,
             this.tsbAddCheckBox,
             this.tsbAddTextBox,
-            this.toolStripButton1,
-            this.toolStripButton2,
+            this.tsbAddPictureBox,
+            this.tsbAddLabel,
             this.toolStripSeparator2,
             this.tsbView,
             this.tsbBuild,
-            this.tsbAdvance,
+            this.tsbDelete,
             this.tsbCrossLine,
             this.toolStripSeparator3,
             this.tsbExamples,
@@ -149,19 +149,19 @@ namespace TweakerIDE
             this.tsbAddTextBox.ToolTipText = "Add a TextBox";
             this.tsbAddTextBox.Click += new System.EventHandler(this.tsbAddTextBox_Click);
             // 
-            // toolStripButton1
+            // tsbAddPictureBox
             // 
-            this.toolStripButton1.Name = "toolStripButton1";
-            this.toolStripButton1.Text = "PictureBox";
-            this.toolStripButton1.ToolTipText = "Add a PictureBox";
-            this.toolStripButton1.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.tsbAddPictureBox.Name = "tsbAddPictureBox";
+            this.tsbAddPictureBox.Text = "PictureBox";
+            this.tsbAddPictureBox.ToolTipText = "Add a PictureBox";
+            this.tsbAddPictureBox.Click += new System.EventHandler(this.tsbAddPictureBox_Click);
             // 
-            // toolStripButton2
+            // tsbAddLabel
             // 
-            this.toolStripButton2.Name = "toolStripButton2";
-            this.toolStripButton2.Text = "Label";
-            this.toolStripButton2.ToolTipText = "Add a Label";
-            this.toolStripButton2.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this.tsbAddLabel.Name = "tsbAddLabel";
+            this.tsbAddLabel.Text = "Label";
+            this.tsbAddLabel.ToolTipText = "Add a Label";
+            this.tsbAddLabel.Click += new System.EventHandler(this.tsbAddLabel_Click);
             // 
             // toolStripSeparator2
             // 
@@ -181,12 +181,12 @@ namespace TweakerIDE
             this.tsbBuild.ToolTipText = "Build the finished tool";
             this.tsbBuild.Click += new System.EventHandler(this.tsbBuild_Click);
             // 
-            // tsbAdvance
+            // tsbDelete
             // 
-            this.tsbAdvance.Name = "tsbAdvance";
-            this.tsbAdvance.Text = "Delete";
-            this.tsbAdvance.ToolTipText = "Delete the selected control";
-            this.tsbAdvance.Click += new System.EventHandler(this.tsbAdvance_Click);
+            this.tsbDelete.Name = "tsbDelete";
+            this.tsbDelete.Text = "Delete";
+            this.tsbDelete.ToolTipText = "Delete the selected control";
+            this.tsbDelete.Click += new System.EventHandler(this.tsbDelete_Click);
             // 
             // tsbMode
             // 
@@ -247,7 +247,7 @@ namespace TweakerIDE
             this.panel2.Controls.Add(this.lblNotice);
             this.panel2.Controls.Add(this.lnkDraraRen);
             this.panel2.Controls.Add(this.lnkWinBubble);
-            this.panel2.Controls.Add(this.linkLabel1);
+            this.panel2.Controls.Add(this.lnkAuthorSite);
             this.panel2.Controls.Add(this.lblUrl);
             this.panel2.Dock = System.Windows.Forms.DockStyle.Right;
             this.panel2.Location = new System.Drawing.Point(520, 25);
@@ -291,15 +291,15 @@ namespace TweakerIDE
             this.lnkWinBubble.Text = "Features";
             this.lnkWinBubble.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkWinBubble_LinkClicked);
             // 
-            // linkLabel1
+            // lnkAuthorSite
             // 
-            this.linkLabel1.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.linkLabel1.Name = "linkLabel1";
-            this.linkLabel1.Size = new System.Drawing.Size(280, 18);
-            this.linkLabel1.TabIndex = 4;
-            this.linkLabel1.TabStop = true;
-            this.linkLabel1.Text = "Author's site";
-            this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.lnkAuthorSite.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.lnkAuthorSite.Name = "lnkAuthorSite";
+            this.lnkAuthorSite.Size = new System.Drawing.Size(280, 18);
+            this.lnkAuthorSite.TabIndex = 4;
+            this.lnkAuthorSite.TabStop = true;
+            this.lnkAuthorSite.Text = "Author's site";
+            this.lnkAuthorSite.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkAuthorSite_LinkClicked);
             // 
             // lblUrl
             // 
@@ -447,12 +447,12 @@ namespace TweakerIDE
         private System.Windows.Forms.ToolStripButton tsbAddButton;
         private System.Windows.Forms.ToolStripButton tsbAddCheckBox;
         private System.Windows.Forms.ToolStripButton tsbAddTextBox;
-        private System.Windows.Forms.ToolStripButton toolStripButton1;
-        private System.Windows.Forms.ToolStripButton toolStripButton2;
+        private System.Windows.Forms.ToolStripButton tsbAddPictureBox;
+        private System.Windows.Forms.ToolStripButton tsbAddLabel;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripButton tsbView;
         private System.Windows.Forms.ToolStripButton tsbBuild;
-        private System.Windows.Forms.ToolStripButton tsbAdvance;
+        private System.Windows.Forms.ToolStripButton tsbDelete;
         private System.Windows.Forms.ToolStripButton tsbMode;
         private System.Windows.Forms.ToolStripButton tsbCrossLine;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
@@ -466,7 +466,7 @@ namespace TweakerIDE
         private System.Windows.Forms.Label lblNotice;
         private System.Windows.Forms.LinkLabel lnkDraraRen;
         private System.Windows.Forms.LinkLabel lnkWinBubble;
-        private System.Windows.Forms.LinkLabel linkLabel1;
+        private System.Windows.Forms.LinkLabel lnkAuthorSite;
         private System.Windows.Forms.LinkLabel lblUrl;
         private System.Windows.Forms.Panel panel3;
         private System.Windows.Forms.TabControl tabControl1;

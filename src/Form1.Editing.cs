@@ -293,7 +293,7 @@ namespace TweakerIDE
 
         /// <summary>
         /// A press on a canvas control selects it and starts a drag from the press point. During a
-        /// Ctrl or Shift multi-selection the selection stays, and button1_MouseUp adds or removes
+        /// Ctrl or Shift multi-selection the selection stays, and AllControls_MouseUp adds or removes
         /// the pressed control instead.
         /// </summary>
         private void AllControls_MouseDown(object sender, MouseEventArgs e)
@@ -376,7 +376,7 @@ namespace TweakerIDE
         /// Shared mouse-up handler for the canvas controls. It ends a drag, or updates the
         /// multi-selection.
         /// </summary>
-        private void button1_MouseUp(object sender, MouseEventArgs e)
+        private void AllControls_MouseUp(object sender, MouseEventArgs e)
         {
             cStartResize = false;
             DragStarted = false;
@@ -691,11 +691,11 @@ namespace TweakerIDE
             ctrl.TabStop = false;
             ctrl.Cursor = Cursors.SizeAll;
             ctrl.MouseDown += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseDown);
-            ctrl.MouseMove += new System.Windows.Forms.MouseEventHandler(this.button1_MouseMove);
-            ctrl.MouseUp += new System.Windows.Forms.MouseEventHandler(this.button1_MouseUp);
-            ctrl.KeyDown += new System.Windows.Forms.KeyEventHandler(this.button1_KeyDown);
-            ctrl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.button1_KeyUp);
-            ctrl.Click += new System.EventHandler(this.button1_Click);
+            ctrl.MouseMove += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseMove);
+            ctrl.MouseUp += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseUp);
+            ctrl.KeyDown += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyDown);
+            ctrl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyUp);
+            ctrl.Click += new System.EventHandler(this.AllControls_Click);
             panel1.Controls.Add(ctrl);
             ctrl.BringToFront();
             if (ctrl is TextBox) HideCaret(ctrl.Handle);
@@ -723,7 +723,7 @@ namespace TweakerIDE
             LoadSettingstoPropGrid();
         }
 
-        private void toolStripButton2_Click(object sender, EventArgs e)
+        private void tsbAddLabel_Click(object sender, EventArgs e)
         {
             RemoveRectHandle();
             CreateSControl(35, 25, "Label");
@@ -736,7 +736,7 @@ namespace TweakerIDE
 
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void tsbAddPictureBox_Click(object sender, EventArgs e)
         {
 
             RemoveRectHandle();
@@ -754,7 +754,7 @@ namespace TweakerIDE
         /// Keyboard handling for a selected canvas control: multi-select modifiers, arrow nudges,
         /// Escape, Delete and the cross-line toggle.
         /// </summary>
-        private void button1_KeyDown(object sender, KeyEventArgs e)
+        private void AllControls_KeyDown(object sender, KeyEventArgs e)
         {
             // Without a selection, keys do nothing.
             if(SelectedObj == null) return;
@@ -845,7 +845,7 @@ namespace TweakerIDE
                                         {                                            
                                             // Delete goes to the same handler as the toolbar
                                             // button, with SelectedObj passed as the sender.
-                                            tsbAdvance_Click(SelectedObj,EventArgs.Empty);
+                                            tsbDelete_Click(SelectedObj,EventArgs.Empty);
                                         }
                                         else
                                         {
@@ -882,7 +882,7 @@ namespace TweakerIDE
         /// confirms. During a multi-selection nothing is deleted, but the selection is still
         /// cleared.
         /// </summary>
-        private void tsbAdvance_Click(object sender, EventArgs e)
+        private void tsbDelete_Click(object sender, EventArgs e)
         {            
             SavetoXML ctl = new SavetoXML();
             if(MultiSelectForDrag == false)

@@ -63,7 +63,7 @@ namespace TweakerIDE
                         // size once the layout runs.
                         CheckBoxArray[i].AutoSize = true;
                         CheckBoxArray[i].Tag = i.ToString();
-                        CheckBoxArray[i].Click += new System.EventHandler(this.checkBox1_Click);
+                        CheckBoxArray[i].Click += new System.EventHandler(this.ControlArray_Changed);
                         CheckBoxArray[i].BackColor = Color.Transparent;
                         panel1.Controls.Add(CheckBoxArray[i]);
                     }
@@ -87,11 +87,11 @@ namespace TweakerIDE
                         cbox.Cursor = Cursors.SizeAll;
                         cbox.AutoCheck = false;
                         cbox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseDown);
-                        cbox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.button1_MouseMove);
-                        cbox.MouseUp += new System.Windows.Forms.MouseEventHandler(this.button1_MouseUp);
-                        cbox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.button1_KeyDown);
-                        cbox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.button1_KeyUp);
-                        cbox.Click += new System.EventHandler(this.button1_Click);
+                        cbox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseMove);
+                        cbox.MouseUp += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseUp);
+                        cbox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyDown);
+                        cbox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyUp);
+                        cbox.Click += new System.EventHandler(this.AllControls_Click);
                         panel1.Controls.Add(cbox);
                         // After the loop, SelectedObj points at the last checkbox. Later loops
                         // overwrite it, so the final selection is the last control of the last
@@ -134,12 +134,12 @@ namespace TweakerIDE
                         btn.Top = int.Parse(xNodeBtn[i].ChildNodes[4].InnerXml);
                         btn.Height = int.Parse(xNodeBtn[i].ChildNodes[5].InnerXml);
                         btn.Width = int.Parse(xNodeBtn[i].ChildNodes[6].InnerXml);
-                        btn.MouseMove += new System.Windows.Forms.MouseEventHandler(this.button1_MouseMove);
-                        btn.Click += new System.EventHandler(this.button1_Click);
+                        btn.MouseMove += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseMove);
+                        btn.Click += new System.EventHandler(this.AllControls_Click);
                         btn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseDown);
-                        btn.MouseUp += new System.Windows.Forms.MouseEventHandler(this.button1_MouseUp);
-                        btn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.button1_KeyDown);
-                        btn.KeyUp += new System.Windows.Forms.KeyEventHandler(this.button1_KeyUp);
+                        btn.MouseUp += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseUp);
+                        btn.KeyDown += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyDown);
+                        btn.KeyUp += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyUp);
                         // Copies the look of the designer's template button, so loaded buttons
                         // match newly placed ones.
                         btn.BackColor = button1.BackColor;
@@ -171,7 +171,7 @@ namespace TweakerIDE
                         TextBoxArray[i].BackColor = Color.White;
                         // In build view, a text change is routed to the same handler as a checkbox
                         // click.
-                        TextBoxArray[i].TextChanged += new System.EventHandler(this.checkBox1_Click);
+                        TextBoxArray[i].TextChanged += new System.EventHandler(this.ControlArray_Changed);
                         panel1.Controls.Add(TextBoxArray[i]);
                     }
                 }
@@ -184,12 +184,12 @@ namespace TweakerIDE
                         txtbox.Left = int.Parse(xNodeTxt[i].ChildNodes[5].InnerXml);
                         txtbox.Top = int.Parse(xNodeTxt[i].ChildNodes[6].InnerXml);
                         txtbox.Width = int.Parse(xNodeTxt[i].ChildNodes[7].InnerXml);
-                        txtbox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.button1_MouseMove);
-                        txtbox.MouseUp += new System.Windows.Forms.MouseEventHandler(this.button1_MouseUp);
+                        txtbox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseMove);
+                        txtbox.MouseUp += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseUp);
                         txtbox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseDown);
-                        txtbox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.button1_KeyDown);
-                        txtbox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.button1_KeyUp);
-                        txtbox.Click += new System.EventHandler(this.button1_Click);
+                        txtbox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyDown);
+                        txtbox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyUp);
+                        txtbox.Click += new System.EventHandler(this.AllControls_Click);
                         txtbox.TabStop = false;
                         
                         bool bres;
@@ -237,11 +237,11 @@ namespace TweakerIDE
                         lbl.Tag = i.ToString();
                         lbl.AutoSize = true;
                         lbl.MouseDown += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseDown);
-                        lbl.MouseMove += new System.Windows.Forms.MouseEventHandler(this.button1_MouseMove);
-                        lbl.MouseUp += new System.Windows.Forms.MouseEventHandler(this.button1_MouseUp);
-                        lbl.KeyDown += new System.Windows.Forms.KeyEventHandler(this.button1_KeyDown);
-                        lbl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.button1_KeyUp);
-                        lbl.Click += new System.EventHandler(this.button1_Click);
+                        lbl.MouseMove += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseMove);
+                        lbl.MouseUp += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseUp);
+                        lbl.KeyDown += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyDown);
+                        lbl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyUp);
+                        lbl.Click += new System.EventHandler(this.AllControls_Click);
                         lbl.Cursor = Cursors.SizeAll;
                         lbl.TabStop = false;
                         panel1.Controls.Add(lbl);
@@ -284,12 +284,12 @@ namespace TweakerIDE
                         pbox.Width = int.Parse(xNodePb[i].ChildNodes[6].InnerXml);
                         pbox.Height = int.Parse(xNodePb[i].ChildNodes[7].InnerXml);
                         pbox.Tag = i.ToString();
-                        pbox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.button1_MouseMove);
-                        pbox.MouseUp += new System.Windows.Forms.MouseEventHandler(this.button1_MouseUp);
+                        pbox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseMove);
+                        pbox.MouseUp += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseUp);
                         pbox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.AllControls_MouseDown);
-                        pbox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.button1_KeyDown);
-                        pbox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.button1_KeyUp);
-                        pbox.Click += new System.EventHandler(this.button1_Click);
+                        pbox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyDown);
+                        pbox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.AllControls_KeyUp);
+                        pbox.Click += new System.EventHandler(this.AllControls_Click);
                         pbox.Cursor = Cursors.SizeAll;
                         pbox.BackColor = Color.White;
                         pbox.BorderStyle = BorderStyle.FixedSingle;

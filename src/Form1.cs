@@ -949,7 +949,7 @@ namespace TweakerIDE
         }
 
 
-        private void button1_MouseMove(object sender, MouseEventArgs e)
+        private void AllControls_MouseMove(object sender, MouseEventArgs e)
         {
 
             if (DragStarted & !cStartResize)

@@ -40,7 +40,7 @@ namespace TweakerIDE.Tests
                 run.RunForm(main =>
                 {
                     ToolStrip strip = Harness.Get<ToolStrip>(main, "toolStrip1");
-                    foreach (string tool in new[] { "tsbAddTextBox", "toolStripButton1", "toolStripButton2" })
+                    foreach (string tool in new[] { "tsbAddTextBox", "tsbAddPictureBox", "tsbAddLabel" })
                     {
                         strip.Items[tool].PerformClick();
                         if (Page(main).Controls[0] != Harness.Get<Control>(main, "SelectedObj")) behind++;
@@ -174,14 +174,14 @@ namespace TweakerIDE.Tests
                     first = Page(main).Controls["Button1"];
                     second = Page(main).Controls["Button2"];
                     Select(main, "Button1");
-                    Harness.Call(main, "button1_KeyDown", first, new KeyEventArgs(Keys.ControlKey | Keys.Control));
+                    Harness.Call(main, "AllControls_KeyDown", first, new KeyEventArgs(Keys.ControlKey | Keys.Control));
                     Harness.Call(main, "AllControls_MouseDown", second, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-                    Harness.Call(main, "button1_MouseUp", second, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-                    Harness.Call(main, "button1_KeyUp", second, new KeyEventArgs(Keys.ControlKey));
+                    Harness.Call(main, "AllControls_MouseUp", second, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                    Harness.Call(main, "AllControls_KeyUp", second, new KeyEventArgs(Keys.ControlKey));
                     Harness.Key(main, Keys.Right);
                     Assert.Equal(new[] { 21, 21 }, new[] { first.Left, second.Left });
                     Assert.Equal(Color.Gray, second.BackColor);
-                    Harness.Call(main, "button1_KeyDown", second, new KeyEventArgs(Keys.Escape));
+                    Harness.Call(main, "AllControls_KeyDown", second, new KeyEventArgs(Keys.Escape));
                     Harness.Key(main, Keys.Right);
                     return true;
                 });
@@ -393,7 +393,7 @@ namespace TweakerIDE.Tests
                 run.RunForm(main =>
                 {
                     Select(main, "PictureBox1");
-                    Harness.Get<ToolStrip>(main, "toolStrip1").Items["tsbAdvance"].PerformClick();
+                    Harness.Get<ToolStrip>(main, "toolStrip1").Items["tsbDelete"].PerformClick();
                     return true;
                 }, main =>
                 {

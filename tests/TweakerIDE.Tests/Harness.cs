@@ -227,8 +227,8 @@ namespace TweakerIDE.Tests
         public static void Drag(Form1 main, Control ctrl, int dx, int dy)
         {
             Call(main, "AllControls_MouseDown", ctrl, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-            Call(main, "button1_MouseMove", ctrl, new MouseEventArgs(MouseButtons.Left, 0, 5 + dx, 5 + dy, 0));
-            Call(main, "button1_MouseUp", ctrl, new MouseEventArgs(MouseButtons.Left, 1, 5 + dx, 5 + dy, 0));
+            Call(main, "AllControls_MouseMove", ctrl, new MouseEventArgs(MouseButtons.Left, 0, 5 + dx, 5 + dy, 0));
+            Call(main, "AllControls_MouseUp", ctrl, new MouseEventArgs(MouseButtons.Left, 1, 5 + dx, 5 + dy, 0));
         }
 
         /// <summary>
