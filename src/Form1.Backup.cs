@@ -223,17 +223,17 @@ namespace TweakerIDE
                 if (key != null)
                 {
                     string matchString = "";
-                    foreach (string str3 in key.GetValueNames())
+                    foreach (string valueName in key.GetValueNames())
                     {
                         // The control's own record is loaded first, so strID can be compared with
                         // the stored value name below.
-                        toXML.Info(@"Controls.xml", str3);
+                        toXML.Info(@"Controls.xml", valueName);
                         // Digits are stripped to get the control type. For example, "CheckBox12"
                         // becomes "CheckBox". Value names of any other type are skipped.
-                        matchString = Regex.Replace(str3, "[0-9]", "");
+                        matchString = Regex.Replace(valueName, "[0-9]", "");
                         if (matchString == "PictureBox")
                         {
-                            if (str3 == toXML.strID)
+                            if (valueName == toXML.strID)
                             {
                                 return true;
                             }
@@ -243,7 +243,7 @@ namespace TweakerIDE
                         {
                             continue;
                         }
-                        if (str3 == toXML.strID)
+                        if (valueName == toXML.strID)
                         {
                             return true;
                         }
@@ -568,34 +568,34 @@ namespace TweakerIDE
                     {
                         // The trimmed path is kept before the Form0 load, and it also supplies the
                         // backup copy's extension.
-                        string str3 = toXML.FilePath.Trim();
+                        string imagePath = toXML.FilePath.Trim();
                         toXML.Info(@"Controls.xml", "Form0");
                         // Any earlier copy is removed first, because File.Copy below does not
                         // overwrite. The attributes are reset so that a read-only copy can still
                         // be deleted.
-                        if (File.Exists(@"tools\default\" + toXML.ProgramGuid + @"\" + this.PictureBoxArray[index].Name + Path.GetExtension(str3)))
+                        if (File.Exists(@"tools\default\" + toXML.ProgramGuid + @"\" + this.PictureBoxArray[index].Name + Path.GetExtension(imagePath)))
                         {
-                            File.SetAttributes(@"tools\default\" + toXML.ProgramGuid + @"\" + this.PictureBoxArray[index].Name + Path.GetExtension(str3), FileAttributes.Normal);
-                            File.Delete(@"tools\default\" + toXML.ProgramGuid + @"\" + this.PictureBoxArray[index].Name + Path.GetExtension(str3));
+                            File.SetAttributes(@"tools\default\" + toXML.ProgramGuid + @"\" + this.PictureBoxArray[index].Name + Path.GetExtension(imagePath), FileAttributes.Normal);
+                            File.Delete(@"tools\default\" + toXML.ProgramGuid + @"\" + this.PictureBoxArray[index].Name + Path.GetExtension(imagePath));
                         }
                         // When the source image exists, its path is stored and the file is copied
                         // as <control name><extension>. Otherwise ProgramGuid is stored as the
                         // "nothing was there" marker.
-                        if (File.Exists(str3))
+                        if (File.Exists(imagePath))
                         {
                             if (toXML.ViewOnly)
                             {
-                                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\\View\" + toXML.ProgramGuid, this.PictureBoxArray[index].Name, str3);
+                                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\\View\" + toXML.ProgramGuid, this.PictureBoxArray[index].Name, imagePath);
                             }
                             else
                             {
-                                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + toXML.ProgramGuid, this.PictureBoxArray[index].Name, str3);
+                                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + toXML.ProgramGuid, this.PictureBoxArray[index].Name, imagePath);
                             }
                             if (!Directory.Exists(@"tools\default\" + toXML.ProgramGuid))
                             {
                                 Directory.CreateDirectory(@"tools\default\" + toXML.ProgramGuid);
                             }
-                            File.Copy(str3, ((@"tools\default\" + toXML.ProgramGuid + @"\") + this.PictureBoxArray[index].Name) + Path.GetExtension(str3));
+                            File.Copy(imagePath, ((@"tools\default\" + toXML.ProgramGuid + @"\") + this.PictureBoxArray[index].Name) + Path.GetExtension(imagePath));
                         }
                         else if (toXML.ViewOnly)
                         {
@@ -630,9 +630,9 @@ namespace TweakerIDE
             toXML.Info(@"Controls.xml", "Form0");
             Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\RegDevelop\Default\View\" + toXML.ProgramGuid);
             if (key == null) return;
-            foreach (string str3 in key.GetValueNames())
+            foreach (string valueName in key.GetValueNames())
             {
-                this.RestoreEntry(key.Name, str3);
+                this.RestoreEntry(key.Name, valueName);
             }
             key.Close();
         }

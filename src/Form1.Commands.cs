@@ -68,7 +68,7 @@ namespace TweakerIDE
 
         private void tsbAddButton_MouseDown(object sender, MouseEventArgs e)
         {
-            DragTooldBar = true;
+            DragToolBar = true;
             ToolStripButton tsb = (ToolStripButton)sender;
             // DoDragDrop blocks until the drag ends. DragSuccess and PrevPointx/PrevPointy are
             // read only after it returns, so they reflect this drag. The drag is started from the
@@ -83,7 +83,7 @@ namespace TweakerIDE
                 CreateSControl(PrevPointx - 35, PrevPointy - 20, tsb.Tag.ToString());
                 UpdateCoor();
                 DragSuccess = false;
-                DragTooldBar = false;
+                DragToolBar = false;
             }
             else
             {
@@ -109,7 +109,7 @@ namespace TweakerIDE
                     CreateSControl(15, 20, tsb.Tag.ToString());
                 }
                 UpdateCoor();
-                DragTooldBar = false;
+                DragToolBar = false;
             }
         }
 
@@ -178,7 +178,7 @@ namespace TweakerIDE
         /// </summary>
         private void panel1_DragEnter(object sender, DragEventArgs e)
         {
-            if (DragTooldBar) e.Effect = DragDropEffects.Copy;
+            if (DragToolBar) e.Effect = DragDropEffects.Copy;
         }
 
         private void panel3_MouseMove(object sender, MouseEventArgs e)
@@ -566,7 +566,7 @@ namespace TweakerIDE
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            bool iReturn = false;
+            bool handled = false;
             SavetoXML sv = new SavetoXML();
             sv.Info("Controls.xml", "Form0");
 
@@ -587,9 +587,8 @@ namespace TweakerIDE
 
                             // Every control on panel1 whose Tag contains ';' moves along with the
                             // selection.
-                            foreach (Object sender in panel1.Controls)
+                            foreach (Control Ctrl in panel1.Controls)
                             {
-                                Control Ctrl = (Control)sender;
                                 if (Ctrl.Tag.ToString().IndexOf(";") > -1)
                                 {
                                     Ctrl.Left += 1;
@@ -597,7 +596,7 @@ namespace TweakerIDE
                             }
                             this.saveToolStripButton.Enabled = true;
                             panel1.Refresh();
-                            iReturn = true;
+                            handled = true;
                         }
                     }
                     break;
@@ -613,16 +612,15 @@ namespace TweakerIDE
                                 ((Control)(SelectedObj)).Left -= 1;
                             }
 
-                            foreach (Object sender in panel1.Controls)
+                            foreach (Control Ctrl in panel1.Controls)
                             {
-                                Control Ctrl = (Control)sender;
                                 if (Ctrl.Tag.ToString().IndexOf(";") > -1 && MultiSelectForDrag)
                                 {
                                     Ctrl.Left -= 1;
                                 }
                             }
                             this.saveToolStripButton.Enabled = true;
-                            iReturn = true;
+                            handled = true;
                             panel1.Refresh();
                         }
                     }
@@ -639,16 +637,15 @@ namespace TweakerIDE
                                 ((Control)(SelectedObj)).Top -= 1;
                             }
 
-                            foreach (Object sender in panel1.Controls)
+                            foreach (Control Ctrl in panel1.Controls)
                             {
-                                Control Ctrl = (Control)sender;
                                 if (Ctrl.Tag.ToString().IndexOf(";") > -1)
                                 {
                                     Ctrl.Top -= 1;
                                 }
                             }
                             this.saveToolStripButton.Enabled = true;
-                            iReturn = true;
+                            handled = true;
                             panel1.Refresh();
                         }
                     }
@@ -665,16 +662,15 @@ namespace TweakerIDE
                                 ((Control)(SelectedObj)).Top += 1;
                             }
 
-                            foreach (Object sender in panel1.Controls)
+                            foreach (Control Ctrl in panel1.Controls)
                             {
-                                Control Ctrl = (Control)sender;
                                 if (Ctrl.Tag.ToString().IndexOf(";") > -1)
                                 {
                                     Ctrl.Top += 1;
                                 }
                             }
                             this.saveToolStripButton.Enabled = true;
-                            iReturn = true;
+                            handled = true;
                             panel1.Refresh();
                         }
                     }
@@ -692,8 +688,8 @@ namespace TweakerIDE
                         }
                         else
                         {
-                            iReturn = true;
-                            return iReturn;
+                            handled = true;
+                            return handled;
                         }
                     }
                     else
@@ -713,7 +709,7 @@ namespace TweakerIDE
                     {
                         tsbView_Click(SelectedObj, EventArgs.Empty);    
                     }
-                    iReturn = true;
+                    handled = true;
                     break;
                 case Keys.F2:
                     try
@@ -728,7 +724,7 @@ namespace TweakerIDE
                     {
                         MessageBox.Show(ex.Message.ToString());
                     }
-                    iReturn = true;
+                    handled = true;
                     break;
 
                 case Keys.Delete:
@@ -736,13 +732,13 @@ namespace TweakerIDE
                     {
                         // Inside the property grid, or with nothing selected, Delete is passed
                         // through so the grid can edit text.
-                        if (PropGridClick | SelectedObj == null) return iReturn;
+                        if (PropGridClick | SelectedObj == null) return handled;
                         tsbDelete_Click(SelectedObj, EventArgs.Empty);
                     }
-                    iReturn = true;
+                    handled = true;
                     break;
             }
-            return iReturn;
+            return handled;
         }
 
         

@@ -28,7 +28,7 @@ namespace TweakerIDE
         bool blmainForm, CrossLine, MultiSelectForDrag, DragStarted, cStartResize;
         bool cResizeR, cResizeL, cResizeT, cResizeB, cResizeBR;
         bool ChangesMade, AllClear, TabResize, CtrlPress, PropGridClick, PropChanged, PropChanged2;
-        bool DragSuccess, DragTooldBar, MultiDragDown, blHideRectHandle, blMultiHandlesRemove;
+        bool DragSuccess, DragToolBar, MultiDragDown, blHideRectHandle, blMultiHandlesRemove;
         int posx, posy, PrevPointx, PrevPointy;
         int PrevRectHandleX, PrevRectHandleY, PrevRectHandleW, PrevRectHandleH;
         string StrCoor = "", RegData, sAuthor, sProg;
@@ -141,17 +141,17 @@ namespace TweakerIDE
                         // A quote at the very start means the program path was quoted, so the
                         // split at the first space above is replaced. This handles paths like
                         // "C:\My Tools\x.exe" -a. A quote further on belongs to the arguments.
-                        int Qcount = s.FilePath.IndexOf('"');
+                        int QuoteIndex = s.FilePath.IndexOf('"');
 
-                        if (Qcount == 0)
+                        if (QuoteIndex == 0)
                         {
                             // The closing quote is searched from index 1. FileName is the path
                             // between the quotes. Arguments start right past the closing quote
                             // and, as above, keep their leading space; a quoted path alone has
                             // none.
-                            Qcount = s.FilePath.IndexOf('"', 1);
-                            ObjShow.StartInfo.FileName = s.FilePath.Substring(1, Qcount - 1);
-                            ObjShow.StartInfo.Arguments = s.FilePath.Substring(Qcount + 1);
+                            QuoteIndex = s.FilePath.IndexOf('"', 1);
+                            ObjShow.StartInfo.FileName = s.FilePath.Substring(1, QuoteIndex - 1);
+                            ObjShow.StartInfo.Arguments = s.FilePath.Substring(QuoteIndex + 1);
 
                         }
                         // " del " must be found past index 0 and with spaces on both sides, so a
@@ -307,29 +307,29 @@ namespace TweakerIDE
         /// </summary>
         private void ShowHideApplyButton()
         {
-            bool NoAppyNeeded = false;
+            bool NoApplyNeeded = false;
             foreach (Control item in this.panel1.Controls)
             {
                 if (item is Button)
                 {
-                    NoAppyNeeded = true;
+                    NoApplyNeeded = true;
                 }
                 else if (item is Label)
                 {
-                    NoAppyNeeded = true;
+                    NoApplyNeeded = true;
                 }
                 else if (item is PictureBox)
                 {
-                    NoAppyNeeded = true;
+                    NoApplyNeeded = true;
                 }
                 else
                 {
-                    NoAppyNeeded = false;
+                    NoApplyNeeded = false;
                     break;
                 }
             }
 
-            if (NoAppyNeeded)
+            if (NoApplyNeeded)
             {
                 BtnApply.Visible = false;
             }
