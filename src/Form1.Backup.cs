@@ -39,7 +39,7 @@ namespace TweakerIDE
                 {
                     return;
                 }
-                MessageBox.Show(exception.Message.ToString());
+                MessageBox.Show(exception.Message);
             }
         }
 
@@ -108,7 +108,7 @@ namespace TweakerIDE
                 {
                     return;
                 }
-                MessageBox.Show(exception.Message.ToString());
+                MessageBox.Show(exception.Message);
             }
         }
 
@@ -120,10 +120,9 @@ namespace TweakerIDE
         /// </summary>
         private bool SubKeyExist(string RegistryPath, bool FindSubKeys)
         {
-            bool flag;
             if ((RegistryPath == null) || (RegistryPath.Trim() == ""))
             {
-                flag = false;
+                return false;
             }
             else
             {
@@ -195,7 +194,6 @@ namespace TweakerIDE
                 }
                 return false;
             }
-            return flag;
         }
 
         /// <summary>
@@ -205,7 +203,6 @@ namespace TweakerIDE
         /// </summary>
         private bool BackupIsEnabled()
         {
-            bool flag;
             try
             {
                 Microsoft.Win32.RegistryKey key;
@@ -256,14 +253,13 @@ namespace TweakerIDE
             {
                 // A null argument, such as a missing ProgramGuid, means there is no backup, so
                 // this returns false quietly. Any other exception is shown in full.
-                if (exception.Message.ToString().IndexOf("Value cannot be null") >= 0)
+                if (exception.Message.IndexOf("Value cannot be null") >= 0)
                 {
                     return false;
                 }
                 MessageBox.Show(exception.ToString());
             }
-            flag = false;
-            return flag;
+            return false;
         }
 
         /// <summary>
@@ -432,7 +428,7 @@ namespace TweakerIDE
                     // are shown. The loop continues either way.
                     if (exception.Message != "Registry key name must start with a valid base key name.")
                     {
-                        MessageBox.Show(exception.Message.ToString());
+                        MessageBox.Show(exception.Message);
                     }
                 }
             }
@@ -522,7 +518,7 @@ namespace TweakerIDE
                 {
                     if (exception.Message != "Registry key name must start with a valid base key name.")
                     {
-                        MessageBox.Show(exception.Message.ToString());
+                        MessageBox.Show(exception.Message);
                     }
                 }
             }
@@ -698,7 +694,7 @@ namespace TweakerIDE
             }
             catch (Exception exception)
             {
-                MessageBox.Show(exception.Message.ToString());
+                MessageBox.Show(exception.Message);
             }
         }
     }

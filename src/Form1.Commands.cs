@@ -382,7 +382,7 @@ namespace TweakerIDE
 
             // The preview is a second copy of this same executable, started from the application's
             // own directory.
-            ObjShow.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName.ToString();
+            ObjShow.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName;
             ObjShow.StartInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
             ObjShow.SynchronizingObject = this;
             // Taken off first, so a second preview runs the handler once, not twice.
@@ -448,8 +448,7 @@ namespace TweakerIDE
                                 // A Version that differs from ProgramVersion (ignoring case and
                                 // surrounding spaces) gets a fresh brace-wrapped GUID and is
                                 // marked not accepted.
-                                string newProgGuid = "{" + Guid.NewGuid().ToString() + "}";
-                                sv.ProgramGuid = newProgGuid;
+                                sv.ProgramGuid = "{" + Guid.NewGuid().ToString() + "}";
                                 sv.Accept = false;
                             }
                         }
@@ -700,7 +699,7 @@ namespace TweakerIDE
 
                     // Starts a new copy of this executable before closing this one, so the mode
                     // change happens by restart.
-                    Process.Start(AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName.ToString());
+                    Process.Start(AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName);
                     this.Close();
                     break;
                 case Keys.F5:
@@ -722,7 +721,7 @@ namespace TweakerIDE
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(ex.Message.ToString());
+                        MessageBox.Show(ex.Message);
                     }
                     handled = true;
                     break;
@@ -805,8 +804,7 @@ namespace TweakerIDE
         {
             if (StrCommand.ToLower().Trim() == "monitoroff")
             {
-                bool mOff = MonOff();
-                if (!mOff) MessageBox.Show("Error turning off your monitor","Regdevelop", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (!MonOff()) MessageBox.Show("Error turning off your monitor","Regdevelop", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else if (StrCommand.ToLower().Trim() == "opencd")
             {
@@ -820,18 +818,17 @@ namespace TweakerIDE
 
         void OpenCloseCD(bool cdopen)
         {
-            int CDOpen = 0;
             try
             {
                 if (cdopen)
                 {
-                    // Sends an MCI command string to the CD audio device. The return code is
-                    // stored but not checked.
-                    CDOpen = mciSendStringA("set CDAudio door open", "", 127, 0);
+                    // Sends an MCI command string to the CD audio device. The return code is not
+                    // checked.
+                    mciSendStringA("set CDAudio door open", "", 127, 0);
                 }
                 else
                 {
-                    CDOpen = mciSendStringA("set CDAudio door closed", "", 0, 0);
+                    mciSendStringA("set CDAudio door closed", "", 0, 0);
                 }
             }
             catch (Exception ex)

@@ -446,7 +446,7 @@ namespace TweakerIDE
                                         AddRectHandle(SelectedObj, Color.Gray);
                                         RemoveRectHandle(ctrl);                                        
                                         AddRectHandle(ctrl);
-                                        SelectedObj = ctrl as Object;
+                                        SelectedObj = ctrl;
                                         return;
                                     }
                                 }
@@ -993,7 +993,7 @@ namespace TweakerIDE
                             }
                             catch (Exception ex)
                             {
-                                MessageBox.Show(ex.Message.ToString());
+                                MessageBox.Show(ex.Message);
                                 
                             }
                         }
@@ -1036,7 +1036,7 @@ namespace TweakerIDE
                                         {
                                             return;
                                         }
-                                        MessageBox.Show(ex.Message.ToString());
+                                        MessageBox.Show(ex.Message);
                                         return;
                                     }
                                 }
@@ -1116,8 +1116,7 @@ namespace TweakerIDE
         /// </summary>
         private void ExportRegistry(string RegHive, string SaveTo)
         {
-            string arguments = "regedit.exe";
-            Process export = Process.Start(arguments, "/e " + '"' + SaveTo + '"' + " " + '"'+ RegHive + '"' );
+            Process export = Process.Start("regedit.exe", "/e " + '"' + SaveTo + '"' + " " + '"'+ RegHive + '"' );
             export.WaitForExit();
             
         }
@@ -1127,8 +1126,7 @@ namespace TweakerIDE
         /// </summary>
         private void ImportRegistry(string sFileName)
         {
-            string arguments = "regedit.exe";
-            Process importReg = Process.Start(arguments, "/s " + '"'+sFileName + '"' );
+            Process importReg = Process.Start("regedit.exe", "/s " + '"'+sFileName + '"' );
             importReg.WaitForExit();
         }
 

@@ -192,11 +192,9 @@ namespace TweakerIDE
                         txtbox.Click += new System.EventHandler(this.AllControls_Click);
                         txtbox.TabStop = false;
                         
-                        bool bres;
                         // Reading Handle forces the window to be created before HideCaret is
-                        // called. The result is not used; the caret is hidden so the box looks
-                        // inert while it is dragged.
-                        bres = HideCaret(txtbox.Handle);
+                        // called. The caret is hidden so the box looks inert while it is dragged.
+                        HideCaret(txtbox.Handle);
                         txtbox.Cursor = Cursors.SizeAll;
                         txtbox.Tag = i.ToString();
                         panel1.Controls.Add(txtbox);
@@ -489,7 +487,7 @@ namespace TweakerIDE
                         // value instead of writing a second one. The second key, type, name and
                         // data are cleared both in the file and in the grid, so the two sides stay
                         // consistent.
-                        if (CProp.DeleteWhenUnchecked.ToString() == "True")
+                        if (CProp.DeleteWhenUnchecked)
                         {
                             tmp.regKeyPath1 = CProp.RegKeyPath1;
                             tmp.cbType1 = CProp.ValueType1;

@@ -61,11 +61,11 @@ namespace TweakerIDE
                 MessageBox.Show("Congratulations! If you like to share the application to others, copy and add to zip the Two Files: RegDevelop.exe and Controls.xml\r\n\r\nYou can rename Regdevelop.exe to any name that you want.\r\n\r\nEnjoy!", "RegDevelop", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 try
                 {
-                    Process.Start(AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName.ToString());
+                    Process.Start(AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName);
                 }
-                catch (Exception rr)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(rr.Message);
+                    MessageBox.Show(ex.Message);
                 }
                 this.Close();
             }
@@ -193,9 +193,9 @@ namespace TweakerIDE
                     ObjShow.EnableRaisingEvents = true;
                     ObjShow.Start();                    
                 }
-                catch (Exception f)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(f.Message);
+                    MessageBox.Show(ex.Message);
                 }
             }
             else if (sender is PictureBox)
@@ -234,16 +234,16 @@ namespace TweakerIDE
                                         File.Delete(s.FilePath);
                                         File.Copy(openFileDialog1.FileName, s.FilePath, true);
                                     }
-                                    catch (Exception Ms)
+                                    catch (Exception ex)
                                     {
                                         // The error is told apart by its message text. This
                                         // depends on English framework messages, and any other
                                         // wording falls through to the full dump.
-                                        if (Ms.Message.ToLower().IndexOf("could not find file") > -1)
+                                        if (ex.Message.ToLower().IndexOf("could not find file") > -1)
                                         {
                                             File.Copy(openFileDialog1.FileName, s.FilePath, true);
                                         }
-                                        else if (Ms.Message.ToLower().IndexOf("could not find a part of the path") > -1)
+                                        else if (ex.Message.ToLower().IndexOf("could not find a part of the path") > -1)
                                         {
                                             // The copy is retried only when the folder was
                                             // missing. If the folder already exists, the error is
@@ -256,7 +256,7 @@ namespace TweakerIDE
                                         }
                                         else
                                         {
-                                            MessageBox.Show(Ms.ToString());
+                                            MessageBox.Show(ex.ToString());
                                         }
                                     }
                                     // This runs even if every copy attempt failed, so the box may
@@ -281,9 +281,9 @@ namespace TweakerIDE
                                     Registry.SetValue(s.regKeyPath1, s.valuename1, openFileDialog1.FileName, RegistryValueKind.String);
                                     PicBox.ImageLocation = openFileDialog1.FileName;
                                 }
-                                catch (Exception Mu)
+                                catch (Exception ex)
                                 {
-                                    MessageBox.Show(Mu.ToString());
+                                    MessageBox.Show(ex.ToString());
                                     return;
                                 }
                                 ReadRegState();
@@ -422,8 +422,7 @@ namespace TweakerIDE
             // key.
             if (s.ProgramGuid == "")
             {
-                string Guidx = "{" + Guid.NewGuid().ToString() + "}";
-                s.ProgramGuid = Guidx;
+                s.ProgramGuid = "{" + Guid.NewGuid().ToString() + "}";
             }
             sAuthor = EncDec.Decrypt(s.Author, s.ProgramGuid);
             sProg = EncDec.Decrypt(s.ProgramName, s.ProgramGuid);
@@ -501,9 +500,9 @@ namespace TweakerIDE
                                 // working directory, not the executable's folder.
                                 System.Diagnostics.Process.Start("tools\\default\\Restorepoint.vbs");
                             }
-                            catch (Exception p)
+                            catch (Exception ex)
                             {
-                                MessageBox.Show(p.Message);
+                                MessageBox.Show(ex.Message);
                             }
                         }
                         if (MessageBox.Show("This Program was created using RegDevelop. It is a Rapid Application Development program that lets you create Customization programs that can be Edited and Updated.\r\n\r\nDo you want to Read the Information and Notes first?", "RECOMMENDED", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.Yes)
@@ -512,9 +511,9 @@ namespace TweakerIDE
                             {
                                 Process.Start("http://apps.example/2009/05/application-details.html");
                             }
-                            catch (Exception p)
+                            catch (Exception ex)
                             {
-                                MessageBox.Show(p.Message);
+                                MessageBox.Show(ex.Message);
                             }
                         }
                         // An empty value name writes the key's default value.
@@ -598,18 +597,16 @@ namespace TweakerIDE
                         {
                             System.Diagnostics.Process.Start("tools\\default\\Restorepoint.vbs");
                         }
-                        catch (Exception p)
+                        catch (Exception ex)
                         {
-                            MessageBox.Show(p.Message);
+                            MessageBox.Show(ex.Message);
                         }
 
                     }
                     Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + s.ProgramGuid, "sPath", AppDomain.CurrentDomain.BaseDirectory, RegistryValueKind.String);
-                    DateTime dtimex;
-                    dtimex = DateTime.Now;
                     // The date is stored without a time, in M/d/yyyy form, and is read back by the
                     // parse above.
-                    Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + s.ProgramGuid, "RestorePoint", String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:M/d/yyyy}", dtimex), RegistryValueKind.String);
+                    Registry.SetValue(@"HKEY_CURRENT_USER\Software\RegDevelop\Default\" + s.ProgramGuid, "RestorePoint", String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:M/d/yyyy}", DateTime.Now), RegistryValueKind.String);
                 }
                 LoadControls();
                 UpdateCoor();
@@ -885,7 +882,7 @@ namespace TweakerIDE
                         lblNotice.Text = "";
                         // A version change clears Accept, so end users see the license and backup
                         // prompts again.
-                        if (Tabprop.ProgVersion.Trim() != x.ProgramVersion.ToString())
+                        if (Tabprop.ProgVersion.Trim() != x.ProgramVersion)
                         {
                             x.Accept = false;
                             x.EditValue("Controls.xml", "Form0");

@@ -711,7 +711,7 @@ namespace TweakerIDE
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), "RegDevelop", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "RegDevelop", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

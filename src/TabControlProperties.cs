@@ -159,7 +159,6 @@ namespace TweakerIDE
     class IconFileNameEditor : UITypeEditor
     {
         OpenFileDialog OpenFileDialog2 = new OpenFileDialog();
-        string FilterSettings;
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
         {
@@ -173,8 +172,7 @@ namespace TweakerIDE
                 OpenFileDialog2.FileName = value.ToString();
             }
                       
-            FilterSettings = "Icon files (*.ico)|*.ico";
-            OpenFileDialog2.Filter = FilterSettings;
+            OpenFileDialog2.Filter = "Icon files (*.ico)|*.ico";
 
             if (OpenFileDialog2.ShowDialog() == DialogResult.OK)
             {
