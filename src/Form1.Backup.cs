@@ -57,14 +57,14 @@ namespace TweakerIDE
                     case "HKEY_LOCAL_MACHINE":
                         // Paths ending in "command" (any letter case) are cut before the delete.
                         // The kept part starts after the hive's backslash and is Length - 26
-                        // characters long (0x12 + 8 = 26).
+                        // characters long (18 + 8 = 26).
                         if (RegPath.Substring(RegPath.Length - 7).ToLower() == "command")
                         {
                             // Worked example: "HKEY_LOCAL_MACHINE\a\command" has length 28. The
                             // kept part starts at index 19 and is 2 characters long, giving "a\".
                             // The tree deleted is the parent of "command", with a trailing
                             // backslash.
-                            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(RegPath.Substring(RegPath.IndexOf(@"\") + 1, (RegPath.Length - 0x12) - 8));
+                            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(RegPath.Substring(RegPath.IndexOf(@"\") + 1, (RegPath.Length - 18) - 8));
                         }
                         else
                         {
@@ -78,7 +78,7 @@ namespace TweakerIDE
                             // The hive name here is 17 characters, so the kept part starts at
                             // index 18 and ends at Length - 8. For "HKEY_CURRENT_USER\a\command"
                             // (length 27) this gives "a", so "\command" is dropped.
-                            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(RegPath.Substring(RegPath.IndexOf(@"\") + 1, (RegPath.Length - 0x12) - 8));
+                            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(RegPath.Substring(RegPath.IndexOf(@"\") + 1, (RegPath.Length - 18) - 8));
                         }
                         else
                         {
@@ -91,7 +91,7 @@ namespace TweakerIDE
                         {
                             // This branch has the same 17-character hive length and the same
                             // arithmetic as the HKEY_CURRENT_USER branch.
-                            Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(RegPath.Substring(RegPath.IndexOf(@"\") + 1, (RegPath.Length - 0x12) - 8));
+                            Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(RegPath.Substring(RegPath.IndexOf(@"\") + 1, (RegPath.Length - 18) - 8));
                         }
                         else
                         {
