@@ -78,8 +78,8 @@ namespace TweakerIDE
             if (sender is Button)
             {
                 s = new SavetoXML();
-                Button ButtonArray = (Button)sender;
-                s.Info("Controls.xml", ButtonArray.Name);
+                Button ClickedButton = (Button)sender;
+                s.Info("Controls.xml", ClickedButton.Name);
                 try
                 {
                     // A FilePath of exactly F12, F10, F2 or F5, ignoring case and surrounding
